@@ -1,0 +1,73 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace IXVIDEX.Win.Common
+{
+	/// <summary>
+	/// 模式消息窗口
+	/// </summary>
+	public class MessageWindow : Form
+	{
+		private MessageWindow(string sText, string sCaption, MessageBoxButtons buttons)
+		{
+			this.Text = sCaption;
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.StartPosition = FormStartPosition.CenterScreen;
+			this.MinimizeBox = false;
+			this.MaximizeBox = false;
+			this.ShowInTaskbar = false;
+			this.AutoSize = true;
+			this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+			FlowLayoutPanel panel = new FlowLayoutPanel();
+			panel.FlowDirection = FlowDirection.TopDown;
+			panel.AutoSize = true;
+			panel.Padding = new Padding(12);
+			Label label = new Label();
+			label.Text = sText;
+			label.AutoSize = true;
+			label.MaximumSize = new Size(480, 0);
+			panel.Controls.Add(label);
+			FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
+			buttonPanel.AutoSize = true;
+			buttonPanel.Anchor = AnchorStyles.Right;
+			panel.Controls.Add(buttonPanel);
+			switch (buttons)
+			{
+				case MessageBoxButtons.OKCancel: AddButtons(buttonPanel, DialogResult.OK, DialogResult.Cancel); break;
+				case MessageBoxButtons.YesNo: AddButtons(buttonPanel, DialogResult.Yes, DialogResult.No); break;
+				case MessageBoxButtons.YesNoCancel: AddButtons(buttonPanel, DialogResult.Yes, DialogResult.No, DialogResult.Cancel); break;
+				case MessageBoxButtons.RetryCancel: AddButtons(buttonPanel, DialogResult.Retry, DialogResult.Cancel); break;
+				case MessageBoxButtons.AbortRetryIgnore: AddButtons(buttonPanel, DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore); break;
+				default: AddButtons(buttonPanel, DialogResult.OK); break;
+			}
+			this.Controls.Add(panel);
+		}
+
+		private void AddButtons(Control cPanel, params DialogResult[] results)
+		{
+			foreach (DialogResult result in results)
+			{
+				Button button = new Button();
+				button.Text = result.ToString();
+				button.DialogResult = result;
+				cPanel.Controls.Add(button);
+				if (this.AcceptButton == null) this.AcceptButton = button;
+				this.CancelButton = button;
+			}
+		}
+
+		public static DialogResult Show(string sText)
+		{
+			return Show(sText, StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+		}
+
+		public static DialogResult Show(string sText, string sCaption, MessageBoxButtons buttons, MessageBoxIcon icon)
+		{
+			using (MessageWindow window = new MessageWindow(sText, sCaption, buttons))
+			{
+				return window.ShowDialog();
+			}
+		}
+	}
+}
