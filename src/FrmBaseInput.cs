@@ -495,7 +495,7 @@ namespace IXVIDEX.Win.Frm
                     // to ExpressionExecute.
                     this.Expression = dsResult.Tables["InputControlExpression"];
 
-                    GroupInputCommonControl gicc = new GroupInputCommonControl();
+                    CommonProcess gicc = new CommonProcess();
                     gicc.GroupInputType = TypeCode;
                     // Fields are created before the handlers below are attached. Events the fields
                     // raise while being built are not passed on.
@@ -607,7 +607,7 @@ namespace IXVIDEX.Win.Frm
         /// <param name="sGroupInputCode">组录入代码</param>
         public void PrintViewOperation(string sGroupInputCode,Control cGrid)
         {
-            IXVIDEX.Win.UserControl.CommonProcess commonProcess = new IXVIDEX.Win.UserControl.CommonProcess();
+            IXVIDEX.Win.Frm.CommonProcess commonProcess = new IXVIDEX.Win.Frm.CommonProcess();
             // ShowPrint's return value always replaces the template, even when it is null.
             this.ReportTemplate = commonProcess.ShowPrint(this.ReportTemplate, sGroupInputCode, this, true, cGrid);
         }
@@ -618,7 +618,7 @@ namespace IXVIDEX.Win.Frm
         /// <param name="sGroupInputCode">组录入代码</param>
         public void PrintOperation(string sGroupInputCode,Control cGrid)
         {
-            IXVIDEX.Win.UserControl.CommonProcess commonProcess = new IXVIDEX.Win.UserControl.CommonProcess();
+            IXVIDEX.Win.Frm.CommonProcess commonProcess = new IXVIDEX.Win.Frm.CommonProcess();
             // Same as preview, with false to print. The template is replaced in the same way.
             this.ReportTemplate = commonProcess.ShowPrint(this.ReportTemplate, sGroupInputCode, this, false, cGrid);
         }

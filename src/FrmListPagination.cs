@@ -238,7 +238,7 @@ namespace IXVIDEX.Win.Frm
                 //返回数据集
                 DataSet osBase = new DataSet();
 
-                if (StaticVariable.sIXVIDEXWebService.Execute(isBase, out osBase))
+                if (StaticVariable.sIXVIDEXWebService.Execute(isBase, ref osBase))
                 {
                     int iRow = gridQueryPagination1.Grid.Row;   //得到要删除的行
 
@@ -299,7 +299,7 @@ namespace IXVIDEX.Win.Frm
             //返回数据集
             DataSet osBase = new DataSet();
 
-            if (StaticVariable.sIXVIDEXWebService.Execute(isBase, out osBase))
+            if (StaticVariable.sIXVIDEXWebService.Execute(isBase, ref osBase))
             {
                 //查询的返回数据表
                 QueryReturnTable = osBase.Tables[QueryReturnTableName];

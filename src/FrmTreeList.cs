@@ -37,6 +37,7 @@ namespace IXVIDEX.Win.Frm
 		private string _BrowseQueryConditionColmnsCode=string.Empty;	//浏览条横向排序列代码属性
 		private string _BrowseQueryConditionComColmnsCode=string.Empty;	//浏览条纵向排序列代码属性
 		private string _QueryReturnTableName="BaseSetDataTable";		//查询返回表名
+		private string OriginalGridTable = string.Empty;
 
 		private string _TreeRootName=string.Empty;	//树根子接点名
 		

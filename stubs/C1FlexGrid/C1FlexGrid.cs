@@ -1,0 +1,59 @@
+// Replaces the third-party grid control (C1.Win.C1FlexGrid): a small self-drawn grid.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace C1.Win.C1FlexGrid.Util.BaseControls
+{
+	public enum BorderStyleEnum { None, FixedSingle, Fixed3D, Light3D, XpThemes }
+}
+
+namespace C1.Win.C1FlexGrid
+{
+	public delegate void RowColEventHandler(object sender, RowColEventArgs e);
+	public delegate void RangeEventHandler(object sender, RangeEventArgs e);
+	public delegate void KeyPressEditEventHandler(object sender, KeyPressEditEventArgs e);
+
+	public class RowColEventArgs : EventArgs
+	{
+		private int _Row;
+		private int _Col;
+		private bool _Cancel;
+		public RowColEventArgs(int row, int col) { _Row = row; _Col = col; }
+		public int Row { get { return _Row; } }
+		public int Col { get { return _Col; } }
+		public bool Cancel { get { return _Cancel; } set { _Cancel = value; } }
+	}
+
+	public struct CellRange
+	{
+		public int r1, c1, r2, c2;
+	}
+
+	public class RangeEventArgs : EventArgs
+	{
+		private CellRange _OldRange;
+		private CellRange _NewRange;
+		private bool _Cancel;
+		public RangeEventArgs(CellRange oldRange, CellRange newRange) { _OldRange = oldRange; _NewRange = newRange; }
+		public CellRange OldRange { get { return _OldRange; } }
+		public CellRange NewRange { get { return _NewRange; } }
+		public bool Cancel { get { return _Cancel; } set { _Cancel = value; } }
+	}
+
+	public class KeyPressEditEventArgs : KeyPressEventArgs
+	{
+		private int _Row;
+		private int _Col;
+		public KeyPressEditEventArgs(int row, int col, char key) : base(key) { _Row = row; _Col = col; }
+		public int Row { get { return _Row; } }
+		public int Col { get { return _Col; } }
+	}
+
+	public enum AllowDraggingEnum { None, Columns, Rows, Both }
+	public enum AllowFreezingEnum { None, Columns, Rows, Both }
+	public enum AllowMergingEnum { None, Free, RestrictRows, RestrictCols, RestrictAll, FixedOnly, Spill, Nodes }
+	public enum SelectionModeEnum { Default, Cell, CellRange, Row, RowRange, Column, ColumnRange, ListBox }
+	public enum TextAlignEnum { LeftTop, LeftCenter, LeftBottom, CenterTop, CenterCenter, CenterBottom, RightTop, RightCenter, RightBottom, GeneralTop, GeneralCenter, GeneralBottom }
+}
