@@ -1,7 +1,5 @@
-// Replaces the third-party grid control (C1.Win.C1FlexGrid): a small self-drawn grid.
+// Replaces the third-party grid library's enums, event arguments and delegates (C1.Win.C1FlexGrid).
 using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace C1.Win.C1FlexGrid.Util.BaseControls
@@ -46,7 +44,7 @@ namespace C1.Win.C1FlexGrid
 	{
 		private int _Row;
 		private int _Col;
-		public KeyPressEditEventArgs(int row, int col, char key) : base(key) { _Row = row; _Col = col; }
+		internal KeyPressEditEventArgs(int row, int col, char key) : base(key) { _Row = row; _Col = col; }
 		public int Row { get { return _Row; } }
 		public int Col { get { return _Col; } }
 	}

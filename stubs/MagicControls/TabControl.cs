@@ -6,7 +6,7 @@ namespace Crownwood.Magic.Controls
 {
 	public class TabControl : System.Windows.Forms.TabControl
 	{
-		public enum VisualAppearance { MultiDocument, MultiForm, MultiBox }
+		public enum VisualAppearance { MultiDocument }
 		private VisualAppearance _Appearance;
 		private bool _ShowClose;
 		private bool _ShowArrows;
