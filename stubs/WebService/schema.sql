@@ -85,14 +85,45 @@ CREATE TABLE InputControlExpression (
 );
 
 CREATE TABLE BillGrid (
-	StylesCode TEXT NOT NULL
-	-- grid columns: completed by the grids work
+	-- Grid settings (GridInput, GridQuery): header rows (1-3), their height, data row height (0 = 20),
+	-- the detail table name of GridInput.GridDataSource.
+	StylesCode TEXT NOT NULL,
+	FixedRows TEXT DEFAULT '1',
+	FixedRowHeight TEXT DEFAULT '0',
+	DataRowHeight TEXT DEFAULT '0',
+	DataTableName TEXT DEFAULT ''
 );
 
 CREATE TABLE BillGridList (
+	-- Grid columns in Seq order (the columns of a GridTitleDynamic reply too). ColumnId = grid column name;
+	-- HeaderText1..3 = header rows; ColumnWidth 0 = 75; DataFormat = .NET format; ColumnAlignment 0 left,
+	-- 1 center, 2 right; DataType = ColumnDataType (0 text, 1 integer, 2 decimal, 3 date, 4 check box,
+	-- 5 double, 6 money, 8 numeric); HelpCode/HelpSql = consult; JudgeCode/JudgeSql = validity check;
+	-- SumFlag = summed in the sum row; ReturnClientData = drop-down from the <ColumnId>data list (Name shown,
+	-- Value stored); ChartAnalyse 1 row label, 2 series, 3 series selected.
 	StylesCode TEXT NOT NULL,
-	Seq INTEGER DEFAULT 0
-	-- grid columns: completed by the grids work
+	Seq INTEGER DEFAULT 0,
+	ColumnId TEXT DEFAULT '',
+	FieldsName TEXT DEFAULT '',
+	HeaderText1 TEXT DEFAULT '',
+	HeaderText2 TEXT DEFAULT '',
+	HeaderText3 TEXT DEFAULT '',
+	ColumnWidth TEXT DEFAULT '0',
+	Hidden TEXT DEFAULT 'False',
+	ReadOnly TEXT DEFAULT 'False',
+	DataFormat TEXT DEFAULT '',
+	ColumnAlignment TEXT DEFAULT '0',
+	DataType TEXT DEFAULT '0',
+	ExpressionCode TEXT DEFAULT '',
+	HelpCode TEXT DEFAULT '',
+	HelpSql TEXT DEFAULT '',
+	JudgeCode TEXT DEFAULT '',
+	JudgeSql TEXT DEFAULT '',
+	NotAllowEmpty TEXT DEFAULT 'False',
+	SumFlag TEXT DEFAULT 'False',
+	ReturnClientData TEXT DEFAULT 'False',
+	ChartAnalyse TEXT DEFAULT '0',
+	DefaultValue TEXT DEFAULT ''
 );
 
 -- Lookup lists sent with a style code: Sql gives Name and Value columns, returned under TableName

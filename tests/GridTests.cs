@@ -1,0 +1,226 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using IXVIDEX.Win.UserControl;
+using Xunit;
+
+namespace IXVIDEX.Tests
+{
+	public class GridTests
+	{
+		// Layout rows as the server returns them: text values, only the columns that differ.
+		private static DataTable Layout(params string[][] rows)
+		{
+			DataTable dt = new DataTable("BillGridList");
+			foreach (string name in new string[] { "ColumnId", "FieldsName", "HeaderText1", "DataType", "SumFlag", "NotAllowEmpty" })
+				dt.Columns.Add(name);
+			foreach (string[] row in rows) dt.Rows.Add(row);
+			return dt;
+		}
+
+		private static DataTable Grid(string tableName)
+		{
+			DataTable dt = new DataTable("BillGrid");
+			dt.Columns.Add("DataTableName");
+			dt.Rows.Add(tableName);
+			return dt;
+		}
+
+		private static GridInput NewGridInput(int state)
+		{
+			GridInput grid = new GridInput();
+			grid.StylesData = Grid("Detail");
+			grid.StylesDataColmns = Layout(
+				new string[] { "colCode", "GoodsCode", "商品", "0", "False", "False" },
+				new string[] { "colQty", "Qty", "数量", "1", "True", "False" },
+				new string[] { "colAmount", "Amount", "金额", "6", "True", "True" });
+			grid.OperationState = state;
+			grid.GridInitialize();
+			DataTable data = new DataTable("Detail");
+			data.Columns.Add("GoodsCode");
+			data.Columns.Add("Qty");
+			data.Columns.Add("Amount");
+			data.Rows.Add("A01", "2", "10.50");
+			data.Rows.Add("B02", "3", "20");
+			grid.GridDataSource = data;
+			return grid;
+		}
+
+		private static int SumRow(GridInput grid)
+		{
+			for (int i = grid.Rows.Fixed; i < grid.Rows.Count; i++)
+				if (!grid.Rows[i].AllowEditing) return i;
+			return -1;
+		}
+
+		[Fact]
+		public void GridDataSourceLoadsRowsAddsEmptyAndSumRowsAndReturnsFilledRows()
+		{
+			GridInput grid = NewGridInput(1);
+			// 1 header, 2 data rows, 1 empty row to type into, 1 sum row
+			Assert.Equal(5, grid.Rows.Count);
+			Assert.Equal(4, SumRow(grid));
+			Assert.Null(grid[3, "colCode"]);
+			Assert.Equal(5m, Convert.ToDecimal(grid[4, "colQty"]));
+			Assert.Equal(30.5m, Convert.ToDecimal(grid[4, "colAmount"]));
+			Assert.Equal(2, grid.AvailabilityDataRows);
+
+			DataTable back = grid.GridDataSource;
+			Assert.Equal("Detail", back.TableName);
+			Assert.Equal(2, back.Rows.Count);
+			Assert.Equal("B02", back.Rows[1]["GoodsCode"]);
+			Assert.Equal(3, back.Rows[1]["Qty"]);
+			Assert.Equal(10.5m, back.Rows[0]["Amount"]);
+
+			// browsing: no empty row, the sum row follows the data
+			GridInput browse = NewGridInput(3);
+			Assert.Equal(3, SumRow(browse));
+			Assert.Equal(2, browse.GridDataSource.Rows.Count);
+		}
+
+		[Fact]
+		public void SumOperationRecomputesAfterAnEdit()
+		{
+			GridInput grid = NewGridInput(1);
+			grid[1, "colAmount"] = "100";				// formulas write text
+			grid.SumOperation();
+			Assert.Equal(100m, grid[1, "colAmount"]);
+			Assert.Equal(120m, Convert.ToDecimal(grid[SumRow(grid), "colAmount"]));
+		}
+
+		[Fact]
+		public void TypingIntoTheEmptyRowRaisesCellEditChangeAddsARowAndSums()
+		{
+			Form form = new Form();
+			GridInput grid = NewGridInput(1);
+			grid.Dock = DockStyle.Fill;
+			form.Controls.Add(grid);
+			form.Show();
+			string changed = null;
+			int changedRow = -1;
+			grid.CellEditChange += delegate(object sender, GridInput.RowChangeEventArgs e) { changed = e.ColumnName; changedRow = e.Row; };
+			grid.StartEditing(3, grid.Cols["colQty"].Index);
+			Assert.NotNull(grid.Editor);
+			grid.Editor.Text = "4";
+			grid.FinishEditing();
+			form.Close();
+
+			Assert.Equal("colQty", changed);
+			Assert.Equal(3, changedRow);
+			Assert.Equal(4, grid[3, "colQty"]);			// kept to its data type
+			Assert.Null(grid[4, "colQty"]);				// a new empty row waits
+			Assert.Equal(5, SumRow(grid));
+			Assert.Equal(9m, Convert.ToDecimal(grid[5, "colQty"]));
+		}
+
+		[Fact]
+		public void DataValidityStopsAtARequiredEmptyCell()
+		{
+			GridInput grid = NewGridInput(1);
+			Assert.True(grid.DataValidity());
+			grid[2, "colAmount"] = null;
+			Assert.False(WithMessagesClosed(delegate { return grid.DataValidity(); }));
+			Assert.Equal(2, grid.Row);
+			Assert.Equal(grid.Cols["colAmount"].Index, grid.Col);
+		}
+
+		private static bool WithMessagesClosed(Func<bool> action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal) { f.Close(); break; }
+			};
+			timer.Start();
+			try { return action(); }
+			finally { timer.Stop(); }
+		}
+
+		private static GridQuery NewGridQuery(string sumLabel, bool zeroClear)
+		{
+			GridQuery grid = new GridQuery();
+			grid.StylesData = Grid("List");
+			grid.StylesDataColmns = Layout(
+				new string[] { "colName", "Name", "名称", "0", "False", "False" },
+				new string[] { "colQty", "Qty", "数量", "2", "True", "False" });
+			grid.StylesInitialize();
+			grid.DataTableName = "List";
+			grid.SumLabel = sumLabel;
+			grid.ZeroClear = zeroClear;
+			DataTable data = new DataTable();
+			data.Columns.Add("Name");
+			data.Columns.Add("Qty");
+			data.Rows.Add("Pen  ", "0");
+			data.Rows.Add("Ink", "7.5");
+			grid.DataInitialize(data);
+			return grid;
+		}
+
+		[Fact]
+		public void DataInitializeTrimsTextClearsZerosAndAddsTheSumRow()
+		{
+			GridQuery grid = NewGridQuery("合计", true);
+			Assert.Equal(4, grid.Rows.Count);
+			Assert.Equal("Pen", grid[1, "colName"]);
+			Assert.Null(grid[1, "colQty"]);
+			Assert.Equal(7.5m, grid[2, "colQty"]);
+			Assert.Equal("合计", grid[3, "colName"]);
+			Assert.Equal(7.5m, Convert.ToDecimal(grid[3, "colQty"]));
+
+			GridQuery plain = NewGridQuery("", false);
+			Assert.Equal(3, plain.Rows.Count);
+			Assert.Equal(0m, plain[1, "colQty"]);
+		}
+
+		[Fact]
+		public void GetGridDataSourceReturnsDataRowsWithoutTheSumRow()
+		{
+			DataTable dt = NewGridQuery("合计", false).GetGridDataSource();
+			Assert.Equal("List", dt.TableName);
+			Assert.Equal(2, dt.Rows.Count);
+			Assert.Equal("Ink", dt.Rows[1]["Name"]);
+			Assert.Equal(7.5m, dt.Rows[1]["Qty"]);
+		}
+
+		[Fact]
+		public void AddColumnsReplacesTheColumnsAndMarksThemChanged()
+		{
+			GridQuery grid = NewGridQuery("", false);
+			grid.AddColumns(Layout(new string[] { "colMonth", "Month", "月份", "1", "False", "False" }));
+			Assert.True(grid.IFColsChanged);
+			Assert.Equal(2, grid.Cols.Count);
+			Assert.Equal("colMonth", grid.Cols[1].Name);
+			Assert.Equal("Month", grid.Colmns["colMonth"].FieldsName);
+			Assert.Equal("月份", grid[0, 1]);
+			grid.StylesInitialize();
+			Assert.False(grid.IFColsChanged);
+			Assert.Equal("colName", grid.Cols[1].Name);
+		}
+
+		[Fact]
+		public void PagingCommandsSetPageAndRaiseCommandClick()
+		{
+			Form form = new Form();
+			GridQueryPagination pager = new GridQueryPagination();
+			pager.Dock = DockStyle.Fill;
+			form.Controls.Add(pager);
+			form.Show();
+			pager.AllPage = 3;
+			pager.Page = 1;
+			int clicks = 0;
+			int page = 0;
+			pager.CommandClick += delegate { clicks++; page = pager.Page; };
+			Button next = (Button)pager.Controls.Find("btnNext", true)[0];
+			next.PerformClick();
+			Assert.Equal(2, page);
+			((Button)pager.Controls.Find("btnLast", true)[0]).PerformClick();
+			Assert.Equal(3, page);
+			next.PerformClick();						// stays on the last page
+			Assert.Equal(3, page);
+			Assert.Equal(3, clicks);
+			form.Close();
+		}
+	}
+}
