@@ -41,7 +41,7 @@ namespace IXVIDEX.Win.UserControl
 				Button btn = new Button();
 				btn.Name = sNames[i];
 				btn.Text = sTexts[i];
-				btn.Bounds = new Rectangle(iLeft, 3, 48, 22);
+				btn.Bounds = new Rectangle(iLeft, 2, 48, 24);
 				btn.Click += new EventHandler(Button_Click);
 				pnlBar.Controls.Add(btn);
 				iLeft += 50;

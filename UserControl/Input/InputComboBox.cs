@@ -31,6 +31,12 @@ namespace IXVIDEX.Win.UserControl
 		private bool _StateUpdate = false;
 		private int _OperationState = 0;
 
+		public InputComboBox()
+		{
+			// 自带绑定上下文: 放在未选中的页上时列表也立即绑定
+			this.BindingContext = new BindingContext();
+		}
+
 		[Category("新增"), Description("名称(用于提示信息)")]
 		public string Caption { get { return _Caption; } set { _Caption = value; } }
 		[Category("新增"), Description("字段名")]
