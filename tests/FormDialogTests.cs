@@ -29,14 +29,8 @@ namespace IXVIDEX.Tests
 	{
 		private static void Connect(bool bTestData)
 		{
-			TestHost.Connect();
-			if (!bTestData) return;
-			string sDir = AppDomain.CurrentDomain.BaseDirectory;
-			string sScript = sDir;
-			while (!File.Exists(Path.Combine(sScript, "data/form-dialogs.sql"))) sScript = Path.GetDirectoryName(sScript);
-			string sDb = Path.Combine(Path.GetTempPath(), "IXVIDEX-FD-" + Guid.NewGuid().ToString("N") + ".db");
-			IXVIDEXWebService.CreateDatabase(sDb, Path.Combine(sDir, "example.sql"), Path.Combine(sScript, "data/form-dialogs.sql"));
-			StaticVariable.sIXVIDEXWebService = new IXVIDEXWebService(sDb);
+			if (bTestData) TestHost.Connect("form-dialogs.sql");
+			else TestHost.Connect();
 		}
 
 		// Runs action, failing on any message window it shows

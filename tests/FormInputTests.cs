@@ -19,28 +19,11 @@ namespace IXVIDEX.Tests
 	/// </summary>
 	public class FormInputTests : IDisposable
 	{
-		// The tests' own change to the example: the customer layout turns Enter into Tab, has a created button and a grid.
-		private const string Extra = "UPDATE InputControl SET LocationFocus = 'True' WHERE StylesCode = 'CustomerInput';"
-			+ "INSERT INTO InputControlList (StylesCode, Seq, ControlType, ItemID, ItemName, Parent, ItemTop, ItemLeft, ItemWidth, ItemHeight,"
-			+ " GridStylesCode, ReturnData) VALUES ('CustomerInput', 30, '9', 'btnExtra', '其他', 'pageOther', '210', '10', '80', '26', '', 'False'),"
-			+ " ('CustomerInput', 31, '8', 'gridOther', '', 'pageOther', '210', '100', '380', '50', 'SalesBillGrid', 'True');";
-
 		private List<Form> _Forms = new List<Form>();
 
 		public void Dispose()
 		{
 			foreach (Form f in _Forms) f.Dispose();
-		}
-
-		// The example database plus Extra
-		private static void ConnectExtra()
-		{
-			TestHost.Connect();
-			string sScript = Path.GetTempFileName();
-			File.WriteAllText(sScript, Extra);
-			string sDir = Path.GetDirectoryName(new Uri(typeof(Example.Host).Assembly.CodeBase).LocalPath);
-			IXVIDEXWebService.CreateDatabase(sScript + ".db", Path.Combine(sDir, "example.sql"), sScript);
-			StaticVariable.sIXVIDEXWebService = new IXVIDEXWebService(sScript + ".db");
 		}
 
 		// An example form, shown so that it loads
@@ -120,7 +103,7 @@ namespace IXVIDEX.Tests
 		[Fact]
 		public void Layout_TheFormBuildsItselfFromItsLayoutAndAFailedCallShowsTheMessage()
 		{
-			ConnectExtra();
+			TestHost.Connect("form-input.sql");
 			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
 			Assert.Equal(520, f.Width);
 			Assert.Equal(400, f.Height);
@@ -169,7 +152,7 @@ namespace IXVIDEX.Tests
 		[Fact]
 		public void Events_TheFieldsEventsReachTheFormsEvents()
 		{
-			ConnectExtra();
+			TestHost.Connect("form-input.sql");
 			List<string> seen = new List<string>();
 			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
 			f.InputTextKeyDown += Log(seen, "KeyDown").Invoke;
@@ -303,7 +286,7 @@ namespace IXVIDEX.Tests
 		[Fact]
 		public void CommonlyInput_DataValidityAndGetDataReadTheFields()
 		{
-			ConnectExtra();
+			TestHost.Connect("form-input.sql");
 			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
 			MyInputText name = Get<MyInputText>(f, "CustomerName");
 			name.Text = "";

@@ -22,12 +22,7 @@ namespace IXVIDEX.Tests
 		/// </summary>
 		private static void ConnectWithLists()
 		{
-			string sDb = Path.Combine(Path.GetTempPath(), "IXVIDEX-Lists-" + Guid.NewGuid().ToString("N") + ".db");
-			Example.Host.Connect(sDb);
-			string sBin = AppDomain.CurrentDomain.BaseDirectory;
-			string sDir = sBin;
-			while (!File.Exists(Path.Combine(sDir, "data/lists.sql"))) sDir = Path.GetDirectoryName(sDir);
-			IXVIDEXWebService.CreateDatabase(sDb, Path.Combine(sBin, "example.sql"), Path.Combine(sDir, "data/lists.sql"));
+			TestHost.Connect("lists.sql");
 		}
 
 		private static T Open<T>(string sName) where T : Form

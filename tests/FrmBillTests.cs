@@ -22,13 +22,7 @@ namespace IXVIDEX.Tests
 
 		public FrmBillTests()
 		{
-			TestHost.Connect();
-			string sDir = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(sDir, "data/bill.sql"))) sDir = Path.GetDirectoryName(sDir);
-			string sDatabase = Path.Combine(Path.GetTempPath(), "IXVIDEX-Bill-" + Guid.NewGuid().ToString("N") + ".db");
-			string sExample = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Example.Host).Assembly.CodeBase).LocalPath), "example.sql");
-			IXVIDEXWebService.CreateDatabase(sDatabase, sExample, Path.Combine(sDir, "data/bill.sql"));
-			StaticVariable.sIXVIDEXWebService = new IXVIDEXWebService(sDatabase);
+			TestHost.Connect("bill.sql");
 			_Form = (FrmBill)Example.Host.CreateForm("FrmBill");
 		}
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using IXVIDEX.WebService;
 using IXVIDEX.Win.Common;
 using IXVIDEX.Win.UserControl;
+using IXVIDEX.Tests;
 using Xunit;
 
 public class InputControlTests
@@ -90,27 +91,15 @@ public class InputControlTests
 	[Fact]
 	public void ServerCheckPassesForAStoredValueOnly()
 	{
-		string sDir = AppDomain.CurrentDomain.BaseDirectory;
-		while (!File.Exists(Path.Combine(sDir, "data/input-controls.sql"))) sDir = Path.GetDirectoryName(sDir);
-		string sDb = Path.GetTempFileName();
-		IXVIDEXWebService.CreateDatabase(sDb, Path.Combine(sDir, "data/input-controls.sql"));
-		try
-		{
-			MyInputText t = new MyInputText();
-			t.ErrorMessageName = "商品";
-			t.ValidityCheckCode = "GoodsCheck";
-			t.ValidityCheckSql = "SELECT GoodsCode FROM Goods WHERE GoodsCode = @Value";
-			StaticVariable.sIXVIDEXWebService = new IXVIDEXWebService(sDb);
-			TypeAndLeave(t, "G01");
-			Assert.Equal(string.Empty, t.ValidityValue);
-			StaticVariable.sIXVIDEXWebService = new IXVIDEXWebService(sDb);
-			TypeAndLeave(t, "X99");
-			Assert.Contains("商品", t.ValidityValue);
-		}
-		finally
-		{
-			File.Delete(sDb);
-		}
+		TestHost.Database(TestHost.Data("input-controls.sql"));
+		MyInputText t = new MyInputText();
+		t.ErrorMessageName = "商品";
+		t.ValidityCheckCode = "GoodsCheck";
+		t.ValidityCheckSql = "SELECT GoodsCode FROM Goods WHERE GoodsCode = @Value";
+		TypeAndLeave(t, "G01");
+		Assert.Equal(string.Empty, t.ValidityValue);
+		TypeAndLeave(t, "X99");
+		Assert.Contains("商品", t.ValidityValue);
 	}
 
 	[Fact]

@@ -10,9 +10,38 @@ namespace IXVIDEX.Tests
 	/// </summary>
 	public static class TestHost
 	{
-		public static void Connect()
+		/// <summary>
+		/// The example's settings and database; with scripts (files under data/), the server runs on a database
+		/// made from the example's SQL and those scripts instead.
+		/// </summary>
+		public static void Connect(params string[] scripts)
 		{
-			Example.Host.Connect(Path.Combine(Path.GetTempPath(), "IXVIDEX-Tests-" + Guid.NewGuid().ToString("N") + ".db"));
+			Example.Host.Connect(NewDatabase());
+			if (scripts.Length == 0) return;
+			string[] files = new string[scripts.Length + 1];
+			files[0] = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example.sql");
+			for (int i = 0; i < scripts.Length; i++) files[i + 1] = Data(scripts[i]);
+			Database(files);
+		}
+
+		/// <summary>
+		/// Points the server at a new database made from the given SQL files.
+		/// </summary>
+		public static void Database(params string[] files)
+		{
+			string db = NewDatabase();
+			IXVIDEX.WebService.IXVIDEXWebService.CreateDatabase(db, files);
+			IXVIDEX.Win.Common.StaticVariable.sIXVIDEXWebService = new IXVIDEX.WebService.IXVIDEXWebService(db);
+		}
+
+		public static string Data(string name)
+		{
+			return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+		}
+
+		private static string NewDatabase()
+		{
+			return Path.Combine(Path.GetTempPath(), "IXVIDEX-Tests-" + Guid.NewGuid().ToString("N") + ".db");
 		}
 
 		/// <summary>
