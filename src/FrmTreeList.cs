@@ -423,6 +423,8 @@ namespace IXVIDEX.Win.Frm
 				//更新列表
 				CommonProcess cp=new CommonProcess();
 				cp.UpdateQueryGridRow(gridQuery1, BrowseRowQueryCondition, e);
+				TreeNode tn=Common.CommonFunction.TreeCallRecursive(treeView1,e.Row[TreeCodeFieldCode].ToString().Trim());
+				tn.Text="("+e.Row[TreeCodeFieldCode].ToString().Trim()+")"+e.Row[TreeNameFieldCode].ToString().Trim();
 			}
 			else if (e.Action == System.Data.DataRowAction.Add)
 			{

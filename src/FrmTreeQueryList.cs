@@ -463,6 +463,7 @@ namespace IXVIDEX.Win.Frm
 				IXVIDEX.Win.Common.MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle
 					, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
+			if(QuerySortCondition != null) dsSend.Tables.Remove(QuerySortCondition);
 
 		}
 		public void DelQueryReturnTableRow(int iRow)

@@ -225,7 +225,7 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void TreeList_AddedRows_JoinTree()
+		public void TreeList_AddedAndChangedRows_JoinTree()
 		{
 			TestHost.Connect();
 			FrmTreeList f = Open<FrmTreeList>("FrmTreeList");
@@ -238,6 +238,8 @@ namespace IXVIDEX.Tests
 				Assert.Equal("(112201)华东客户,(112202)华北客户,(112203)华南客户", Texts(CommonFunction.TreeCallRecursive(f.treeView1, "1122")));
 				Assert.Equal("(4001)实收资本", f.treeView1.Nodes[0].LastNode.Text);
 				Assert.EndsWith("2202,112203,4001", Cells(f.gridQuery1, "AccountCode"));
+				dt.Select("AccountCode = '1002'")[0]["AccountName"] = "银行存款(人民币)";
+				Assert.Equal("(1002)银行存款(人民币)", CommonFunction.TreeCallRecursive(f.treeView1, "1002").Text);
 			}
 			finally { f.Close(); }
 		}
@@ -255,6 +257,11 @@ namespace IXVIDEX.Tests
 				Assert.Equal("商品分类", root.Text);
 				Assert.Equal("(01)食品,(02)文具", Texts(root));
 				Assert.Equal("(0201)纸品,(0202)笔类", Texts(root.Nodes[1]));
+				// the condition table goes back out of the request, so the next query can send it again
+				f.QuerySortCondition = new CreatorQueryConditionTable().Creator();
+				f.QuerySortOperation();
+				f.QuerySortOperation();
+				Assert.Equal("(01)食品,(02)文具", Texts(f.treeView1.Nodes[0]));
 			}
 			finally { f.Close(); }
 		}
