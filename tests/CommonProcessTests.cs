@@ -193,7 +193,7 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void BrowseDataInCopyModeFillsOnlyCopyDataFieldsAndStillLoadsTheGrid()
+		public void BrowseDataInCopyModeFillsOnlyCopyDataFields()
 		{
 			Get<MyInputText>("txtQty").TextBoxText = "1";
 			Get<InputComboBox>("cboKind").Value = "A";
@@ -205,8 +205,6 @@ namespace IXVIDEX.Tests
 			Assert.Equal("0", Get<GroupRadioButton>("grpState").value);
 			Assert.Equal("1", Get<MyInputText>("txtQty").TextBoxText);
 			Assert.Equal("A", Get<InputComboBox>("cboKind").Value);
-			Assert.True(Get<GridInput>("gridDetail").CopyOperation);
-			Assert.Equal("D01", Get<GridInput>("gridDetail").GridDataSource.Rows[0]["Code"]);
 		}
 
 		[Fact]
@@ -222,7 +220,6 @@ namespace IXVIDEX.Tests
 			Assert.Equal("s1,s2", Get<MyInputText>("txtNote").TextBoxText);
 			Assert.Equal("B", Get<InputComboBox>("cboKind").Value);
 			Assert.False(Get<InputCheckBox>("chkFlag").Checked);
-			Assert.True(Get<GridInput>("gridDetail").ReferenceDataOperation);
 		}
 
 		// DataValidity's answer and the one message it showed

@@ -57,9 +57,8 @@ namespace IXVIDEX.Tests
 
 		private static void TypeAndLeave(MyInputText t, string sText)
 		{
-			Control box = Part(t, typeof(TextBox));
-			box.Text = sText;
-			Raise(box, "OnLeave", EventArgs.Empty);
+			Part(t, typeof(TextBox)).Text = sText;
+			Raise(t, "OnLeave", EventArgs.Empty);
 		}
 
 		private static void Edit(GridInput g, int iRow, string sColumn, string sText)
@@ -213,6 +212,10 @@ namespace IXVIDEX.Tests
 			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
 			TypeAndLeave(Get<MyInputText>(f, "CreditLimit"), "2000");
 			Assert.Equal("200.00", Get<MyInputText>(f, "Deposit").Text);
+			// text that doesn't parse as a number is refused: the old value comes back and no formula runs
+			TypeAndLeave(Get<MyInputText>(f, "CreditLimit"), "12a");
+			Assert.Equal("2000.00", Get<MyInputText>(f, "CreditLimit").Text);
+			Assert.Equal("200.00", Get<MyInputText>(f, "Deposit").Text);
 
 			FrmBill b = Open<FrmBill>("FrmBill", -1);
 			b.OperationState = 1;
@@ -237,6 +240,8 @@ namespace IXVIDEX.Tests
 			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
 			MyInputText code = Get<MyInputText>(f, "CustomerCode");
 			MyInputText name = Get<MyInputText>(f, "CustomerName");
+			Application.DoEvents();
+			Assert.Same(name, f.ActiveControl);				// edit state: the focus goes through the tab page to DefaultFocus
 			Assert.True(code.ReadOnly);
 			Assert.False(name.ReadOnly);
 			Assert.True(Get<MyInputText>(f, "Deposit").ReadOnly);
@@ -259,6 +264,37 @@ namespace IXVIDEX.Tests
 			Assert.True(Get<MyInputText>(browse, "CustomerName").ReadOnly);
 			Assert.False(Get<InputCheckBox>(browse, "IsActive").Enabled);
 			Assert.True(browse.SaveButton.Enabled);			// StateBrowse
+		}
+
+		[Fact]
+		public void Focus_TheLookupButtonAndTheCellEditorKeepTheFieldsLeaveCheckOff()
+		{
+			TestHost.Connect();
+			List<string> seen = new List<string>();
+			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
+			f.InputTextTextChangedLeave += Log(seen, "Changed");
+			MyInputText region = Get<MyInputText>(f, "RegionCode");
+			Part(region, typeof(TextBox)).Focus();
+			Part(region, typeof(TextBox)).Text = "0";
+			Assert.Empty(TestHost.Answer(DialogResult.OK, delegate { Part(region, typeof(Button)).Focus(); Application.DoEvents(); }));
+			Assert.Empty(seen);
+			Assert.Contains("\"0\"无效", TestHost.Answer(DialogResult.OK, delegate { Get<MyInputText>(f, "Phone").Focus(); Application.DoEvents(); })[0]);
+			Assert.Equal(new string[] { "Changed:RegionCode" }, seen.ToArray());
+
+			FrmBill b = Open<FrmBill>("FrmBill", -1);
+			b.OperationState = 1;
+			b.InputItemEnter += Log(seen, "Enter");
+			b.InputItemLeave += Log(seen, "Leave");
+			GridInput g = Get<GridInput>(b, "Grid");
+			g.Focus();
+			g.StartEditing(1, g.Cols["Qty"].Index);
+			Application.DoEvents();
+			seen.Clear();
+			g.Editor.Text = "10";
+			g.FinishEditing();
+			Application.DoEvents();
+			Assert.Empty(seen);								// the focus went straight back to the grid
+			Assert.True(g.Focused);
 		}
 
 		[Fact]

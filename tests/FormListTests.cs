@@ -125,6 +125,7 @@ namespace IXVIDEX.Tests
 				f.UpdateBrowseRowQueryCondition();
 				f.QueryReturnTable.Select("CustomerCode = 'C003'")[0]["Phone"] = "020-11112222";
 				Assert.Equal("020-11112222", g[Find(g, "CustomerCode", "C003"), "Phone"]);
+				Assert.Equal(true, g[Find(g, "CustomerCode", "C003"), "IsActive"]);
 				f.QueryReturnTable.Rows.Add(new object[] { "C006", "新客户" });
 				Assert.Equal("C001,C002,C003,C004,C005,C006", Cells(g, "CustomerCode"));
 				Assert.Equal("新客户", g[g.Rows.Count - 1, "CustomerName"]);
@@ -220,6 +221,10 @@ namespace IXVIDEX.Tests
 				Assert.Equal(3, CommonFunction.TreeCallRecursive(f.treeView1, "100201").ImageIndex);
 				Assert.Equal(-1, Find(f.gridQuery1, "AccountCode", "10020101"));
 				Assert.Empty(Server("AccountQuery").Select("AccountCode = '10020101'"));
+				// deleting the last row leaves the cursor on the new last row
+				Select(f.gridQuery1, "AccountCode", "2202");
+				TestHost.Answer(DialogResult.OK, f.DeleteOperation);
+				Assert.Equal(Find(f.gridQuery1, "AccountCode", "112202"), f.gridQuery1.Row);
 			}
 			finally { f.Close(); }
 		}

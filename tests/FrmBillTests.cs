@@ -111,24 +111,22 @@ namespace IXVIDEX.Tests
 		public void Bill_Entry_BrowseReferenceAndCopy()
 		{
 			Show();
+			// referencing reads the detail columns' ReferenceFieldName
 			DataSet ds = new DataSet();
-			DataTable dt = ds.Tables.Add("BillMainDataTable");
-			foreach (string s in new string[] { "CustomerCode", "SrcCustomer", "Remark", "SrcRemark", "GoodsCode" }) dt.Columns.Add(s);
-			dt.Rows.Add(new object[] { "C001", "C003", "r", "引用", "G001" });
-			dt.Rows.Add(new object[] { "C001", "C003", "r", "引用", "G002" });
-			dt.Rows.Add(new object[] { "C001", "C003", "r", "引用", "G001" });
+			DataTable dt = ds.Tables.Add("BillDetail");
+			foreach (string s in new string[] { "GoodsCode", "SrcGoods", "Qty" }) dt.Columns.Add(s);
+			dt.Rows.Add(new object[] { "G001", "G003", "5" });
 			_Form.BillBrowseData(ds, true);
-			Assert.Equal("C003", Get<MyInputText>("CustomerCode").TextBoxText);
-			Assert.Equal("引用", Get<MyInputText>("Remark").TextBoxText);
-			Assert.Equal("G001,G002", Get<MyInputText>("GoodsList").TextBoxText);
+			DataTable dtGrid = Get<GridInput>("Grid").GridDataSource;
+			Assert.Equal("G003", Column(dtGrid, "GoodsCode"));
+			Assert.Single(dtGrid.Select("Qty IS NULL"));
 
-			// a copy fills only the fields marked CopyData
+			// a copy fills only the columns marked CopyData
 			_Form.Copy = true;
 			_Form.BillBrowseData(Call("BillQuery", 2), false);
-			Assert.Equal("C002", Get<MyInputText>("CustomerCode").TextBoxText);
-			Assert.Equal("引用", Get<MyInputText>("Remark").TextBoxText);
-			Assert.Equal("1", Get<MyInputText>("BillId").TextBoxText);
-			Assert.Equal(3, Get<GridInput>("Grid").GridDataSource.Rows.Count);
+			dtGrid = Get<GridInput>("Grid").GridDataSource;
+			Assert.Equal("G007,G010,G012", Column(dtGrid, "GoodsCode"));
+			Assert.Equal(3, dtGrid.Select("Qty IS NULL").Length);
 		}
 
 		[Fact]

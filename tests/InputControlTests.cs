@@ -35,7 +35,7 @@ public class InputControlTests
 	private static void TypeAndLeave(MyInputText t, string sText)
 	{
 		Box(t).Text = sText;
-		typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Box(t), new object[] { EventArgs.Empty });
+		typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(t, new object[] { EventArgs.Empty });
 	}
 
 	[Fact]

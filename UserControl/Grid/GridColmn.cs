@@ -45,6 +45,8 @@ namespace IXVIDEX.Win.UserControl
 		internal bool NotAllowEmpty = false;
 		internal bool Sum = false;
 		internal string DefaultValue = string.Empty;
+		internal string ReferenceFieldName = string.Empty;
+		internal bool CopyData = false;
 
 		internal GridColmn(string sColumnName, string sFieldsName, int iDataType)
 		{
@@ -76,6 +78,8 @@ namespace IXVIDEX.Win.UserControl
 			_ReturnClientData = Flag(dr, "ReturnClientData");
 			_ChartAnalyse = Number(dr, "ChartAnalyse");
 			DefaultValue = Text(dr, "DefaultValue");
+			ReferenceFieldName = Text(dr, "ReferenceFieldName");
+			CopyData = Flag(dr, "CopyData");
 		}
 
 		internal static string Text(DataRow dr, string sColumn)

@@ -265,8 +265,10 @@ namespace IXVIDEX.Win.UserControl
 						for (int j = 1; j < Cols.Count; j++)
 						{
 							GridColmn c = _Colmns[Cols[j].Name];
-							if (c == null || !value.Columns.Contains(c.FieldsName)) continue;
-							object o = dr[c.FieldsName];
+							if (c == null || (_CopyOperation && !c.CopyData)) continue;
+							string sField = _ReferenceDataOperation ? c.ReferenceFieldName : c.FieldsName;
+							if (!value.Columns.Contains(sField)) continue;
+							object o = dr[sField];
 							if (c.ReturnClientData) o = LookUp(c, o, "Value", "Name");
 							this[row.Index, j] = c.ToCell(o);
 						}

@@ -18,6 +18,7 @@ namespace IXVIDEX.Win.UserControl
 		private Button btnHelp;
 
 		public bool bTextChanged = false;					//文本已改变,离开时检查
+		private string _OldText = string.Empty;				//最后接受的文本,离开时不能解析则还原
 
 		private Color _BorderColor = Color.Gray;
 		private ButtonBorderStyle _BorderStyle = ButtonBorderStyle.Solid;
@@ -75,7 +76,7 @@ namespace IXVIDEX.Win.UserControl
 			txtInput.TextChanged += new EventHandler(txtInput_TextChanged);
 			txtInput.KeyDown += new KeyEventHandler(txtInput_KeyDown);
 			txtInput.KeyPress += new KeyPressEventHandler(txtInput_KeyPress);
-			txtInput.Leave += new EventHandler(txtInput_Leave);
+			this.Leave += new EventHandler(txtInput_Leave);
 			btnHelp = new Button();
 			btnHelp.Text = "...";
 			btnHelp.TabStop = false;
@@ -102,7 +103,7 @@ namespace IXVIDEX.Win.UserControl
 		[Category("新增"), Description("最大输入长度")]
 		public int MaxLength { get { return _MaxLength; } set { _MaxLength = value; txtInput.MaxLength = value > 0 ? value : 32767; } }
 		[Category("新增"), Description("只读")]
-		public bool ReadOnly { get { return txtInput.ReadOnly; } set { txtInput.ReadOnly = value; btnHelp.Enabled = !value; Invalidate(); } }
+		public bool ReadOnly { get { return txtInput.ReadOnly; } set { txtInput.ReadOnly = value; btnHelp.Enabled = !value; TabStop = !value; Invalidate(); } }
 		[Category("新增"), Description("数据类型: 0文本 1整数 2小数 3日期 4下拉")]
 		public int DataType { get { return _DataType; } set { _DataType = value; } }
 		[Category("新增"), Description("整数位数")]
@@ -190,6 +191,7 @@ namespace IXVIDEX.Win.UserControl
 			set
 			{
 				txtInput.Text = FormatValue(value);
+				_OldText = txtInput.Text;
 			}
 		}
 
@@ -294,6 +296,12 @@ namespace IXVIDEX.Win.UserControl
 		{
 			if (!bTextChanged) return;
 			txtInput.Text = FormatValue(txtInput.Text);
+			if (!Parses(txtInput.Text.Trim()))
+			{
+				txtInput.Text = _OldText;
+				bTextChanged = false;
+				return;
+			}
 			CheckAndNotify();
 		}
 
@@ -305,9 +313,23 @@ namespace IXVIDEX.Win.UserControl
 			if (BeforeValidityCheck != null) BeforeValidityCheck(this, EventArgs.Empty);
 			_ValidityValue = CheckValue();
 			bTextChanged = false;
+			_OldText = txtInput.Text;
 			if (_ValidityValue != string.Empty && _ShowValidityMessage)
 				MessageWindow.Show(_ValidityValue, StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			if (TextChangedLeave != null) TextChangedLeave(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// 数值和日期的文本能否解析, 空可以
+		/// </summary>
+		private bool Parses(string s)
+		{
+			decimal d;
+			DateTime dt;
+			if (s == string.Empty) return true;
+			if (_DataType == 1 || _DataType == 2) return decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out d);
+			if (_DataType == 3) return DateTime.TryParse(s, out dt);
+			return true;
 		}
 
 		/// <summary>

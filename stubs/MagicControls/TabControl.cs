@@ -17,6 +17,18 @@ namespace Crownwood.Magic.Controls
 		public bool ShowArrows { get { return _ShowArrows; } set { _ShowArrows = value; } }
 		public bool IDEPixelArea { get { return _IDEPixelArea; } set { _IDEPixelArea = value; } }
 		public bool IDEPixelBorder { get { return _IDEPixelBorder; } set { _IDEPixelBorder = value; } }
+
+		// the focus goes on into the selected page, once the page is filled
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			BeginInvoke(new MethodInvoker(FocusPage));
+		}
+
+		private void FocusPage()
+		{
+			if (Focused && SelectedTab != null) SelectedTab.SelectNextControl(null, true, true, true, false);
+		}
 	}
 
 	public class TabPage : System.Windows.Forms.TabPage

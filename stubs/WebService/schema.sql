@@ -100,7 +100,7 @@ CREATE TABLE BillGridList (
 	-- 1 center, 2 right; DataType = ColumnDataType (0 text, 1 integer, 2 decimal, 3 date, 4 check box,
 	-- 5 double, 6 money, 8 numeric); HelpCode/HelpSql = consult; JudgeCode/JudgeSql = validity check;
 	-- SumFlag = summed in the sum row; ReturnClientData = drop-down from the <ColumnId>data list (Name shown,
-	-- Value stored); ChartAnalyse 1 row label, 2 series, 3 series selected.
+	-- Value stored); ChartAnalyse 1 row label, 2 series, 3 series selected; ReferenceFieldName/CopyData as for fields.
 	StylesCode TEXT NOT NULL,
 	Seq INTEGER DEFAULT 0,
 	ColumnId TEXT DEFAULT '',
@@ -123,7 +123,9 @@ CREATE TABLE BillGridList (
 	SumFlag TEXT DEFAULT 'False',
 	ReturnClientData TEXT DEFAULT 'False',
 	ChartAnalyse TEXT DEFAULT '0',
-	DefaultValue TEXT DEFAULT ''
+	DefaultValue TEXT DEFAULT '',
+	ReferenceFieldName TEXT DEFAULT '',
+	CopyData TEXT DEFAULT 'False'
 );
 
 -- Lookup lists sent with a style code: Sql gives Name and Value columns, returned under TableName

@@ -14,3 +14,4 @@ INSERT INTO InputControlList (StylesCode, Seq, ControlType, ItemID, ItemName, It
 	'GoodsCode', 'True', 'True');
 UPDATE InputControlList SET ReferenceFieldName = 'SrcCustomer', CopyData = 'True' WHERE StylesCode = 'SalesBill' AND ItemID = 'CustomerCode';
 UPDATE InputControlList SET ReferenceFieldName = 'SrcRemark' WHERE StylesCode = 'SalesBill' AND ItemID = 'Remark';
+UPDATE BillGridList SET ReferenceFieldName = 'SrcGoods', CopyData = 'True' WHERE StylesCode = 'SalesBillGrid' AND ColumnId = 'GoodsCode';
