@@ -131,7 +131,7 @@ namespace IXVIDEX.Win.Chart
 		}
 
 		/// <summary>
-		/// 勾选的系列与横坐标，及数值 dValues[系列,行]：系列 Key 为 DataSource 的列，行 Key 为行号；非数值记 0
+		/// 勾选的系列与横坐标，及数值 dValues[系列,行]：系列 Key 为 DataSource 的列，行 Key 为行号(数据行以外的不画)；非数值记 0
 		/// </summary>
 		internal void GetChartData(out string[] sSeries, out string[] sRows, out double[,] dValues)
 		{
@@ -142,7 +142,7 @@ namespace IXVIDEX.Win.Chart
 				foreach (DataRow dr in _ColumnTitle.Rows)
 					if (IsSelected(dr)) alSeries.Add(dr);
 				foreach (DataRow dr in _RowsTitle.Rows)
-					if (IsSelected(dr)) alRows.Add(dr);
+					if (IsSelected(dr) && int.Parse(Convert.ToString(dr["Key"])) < _DataSource.Rows.Count) alRows.Add(dr);
 			}
 			sSeries = new string[alSeries.Count];
 			sRows = new string[alRows.Count];

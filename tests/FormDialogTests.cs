@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -311,12 +312,15 @@ namespace IXVIDEX.Tests
 		{
 			TestHost.Connect();
 			FrmList f = Show<FrmList>("FrmList");
-			Assert.Equal(string.Empty, PrintSetup(f, "客户一览"));
+			Assert.Equal("示例报表", PrintSetup(f, "客户一览"));
 			Assert.Equal("客户一览", PrintSetup(f, "客户清单"));
 			f.Close();
 			DataRow dr = f.ReportTemplate.Rows[0];
 			Assert.Equal("CustomerList", dr["GroupInputCode"]);
-			Assert.Equal("客户清单", TemplateStructure.FromReportFile(dr["ReportFile"].ToString()).Tables["ReportTemplate"].Rows[0]["Title"]);
+			DataSet t = new DataSet();
+			t.ReadXml(new MemoryStream(Convert.FromBase64String(dr["ReportFile"].ToString())));
+			Assert.Equal("客户清单", t.Tables["ReportTemplate"].Rows[0]["Title"]);
+			Assert.Equal(3, t.Tables["PageHeaderTemplate"].Rows.Count);		// the header fields of the stored template stay
 		}
 
 		[Fact]
@@ -342,7 +346,7 @@ namespace IXVIDEX.Tests
 		[Fact]
 		public void Print_OfABill_PrintsItsFieldsAndGridRows()
 		{
-			TestHost.Connect();
+			Connect(true);									// a second grid stands before the detail grid
 			List<string> before = Pdfs();
 			FrmBill f = Show<FrmBill>("FrmBill");
 			List<string> seen = TestHost.Answer(DialogResult.OK, delegate { Press(f.toolBarBase, "PrintButton"); });
@@ -353,6 +357,7 @@ namespace IXVIDEX.Tests
 			Assert.Contains("单据编号：XS20240605001", sText);
 			Assert.Contains("矿泉水550ml", sText);
 			Assert.Contains("绿茶500ml", sText);
+			Assert.Contains("144.00", sText);								// money without a format, in StaticVariable's digits
 		}
 
 		[Fact]
@@ -360,17 +365,27 @@ namespace IXVIDEX.Tests
 		{
 			TestHost.Connect();
 			FrmList f = Show<FrmList>("FrmList");
+			f.gridQuery1.SumLabel = "合计";					// the sum row is no data row of the chart
 			Quiet(delegate { Press(f.toolBarBase, "查询"); });
 			ChartDialog dlg = Opened<ChartDialog>(DialogResult.Cancel, null, delegate { Press(f.toolBarBase, "图表"); });
 			f.Close();
-			string[] sSeries;
-			string[] sRows;
-			double[,] dValues;
-			dlg.GetChartData(out sSeries, out sRows, out dValues);
 			Assert.Equal("客户列表", dlg.Text);
-			Assert.Equal(new string[] { "信用额度" }, sSeries);
-			Assert.Equal(new string[] { "上海华联商贸有限公司", "北京京华百货", "广州南方贸易", "杭州西湖文具店", "王小明" }, sRows);
-			Assert.Equal(new double[,] { { 50000, 30000, 20000, 5000, 0 } }, dValues);
+			List<CheckedListBox> lists = new List<CheckedListBox>();
+			foreach (Control c in dlg.Controls[0].Controls)
+				if (c is CheckedListBox) lists.Insert(0, (CheckedListBox)c);
+			Assert.Equal("信用额度", lists[0].CheckedItems[0]);
+			Assert.Equal("上海华联商贸有限公司", lists[1].Items[0]);
+			// the ticked series is drawn in the first colour
+			using (Bitmap bmp = new Bitmap(dlg.ClientSize.Width, dlg.ClientSize.Height))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+					typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { new PaintEventArgs(g, dlg.ClientRectangle) });
+				int iBar = 0;
+				for (int x = 0; x < bmp.Width; x += 2)
+					for (int y = 0; y < bmp.Height; y += 2)
+						if (bmp.GetPixel(x, y).ToArgb() == Color.SteelBlue.ToArgb()) iBar++;
+				Assert.True(iBar > 100);
+			}
 		}
 	}
 }

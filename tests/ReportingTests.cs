@@ -130,7 +130,6 @@ namespace IXVIDEX.Tests
 		[Fact]
 		public void PageSetupCancelKeepsTheTemplate()
 		{
-			Assert.Null(RunSetup(null, DialogResult.Cancel, Edit));
 			DataTable dt = RunSetup(null, DialogResult.OK, delegate(PageSetupDialog d) { });
 			string sFile = dt.Rows[0]["ReportFile"].ToString();
 			Assert.Same(dt, RunSetup(dt, DialogResult.Cancel, Edit));

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
+using IXVIDEX.Win.Common;
 
 namespace IXVIDEX.Win.Reporting.Export
 {
@@ -104,13 +105,23 @@ namespace IXVIDEX.Win.Reporting.Export
 			{
 				foreach (DataTable dt in _DataSource.Tables)
 				{
-					if (dt.TableName == "PageHeaderDataSource") continue;
+					if (dt.TableName == "PageHeaderDataSource" || !HoldsDetails(dt)) continue;
 					_Rows = dt.Select();
 					break;
 				}
 			}
 			int iHeader = TitleHeight + HeaderLines() * LineHeight + GetInt("RowFixed") * GetInt("CaptionRowHeight") + LineHeight;
 			_RowsPerPage = Math.Max(1, (_Area.Height - iHeader) / GetInt("RowHeight"));
+		}
+
+		/// <summary>
+		/// 表体数据表含表体各列的字段
+		/// </summary>
+		private bool HoldsDetails(DataTable dt)
+		{
+			foreach (DataRow dr in _ReportTemplate.Tables["DetailsTemplate"].Rows)
+				if (dr["FieldsName"].ToString() != string.Empty && !dt.Columns.Contains(dr["FieldsName"].ToString())) return false;
+			return true;
 		}
 
 		private int GetInt(string sColumn)
@@ -155,7 +166,7 @@ namespace IXVIDEX.Win.Reporting.Export
 		}
 
 		/// <summary>
-		/// 表体单元格文字：7为勾选标志，有格式的数值按格式
+		/// 表体单元格文字：7为勾选标志，有格式的数值按格式，无格式的金额(6)和数值(5、8)按StaticVariable的位数
 		/// </summary>
 		private string CellText(DataRow drColumn, DataRow drData)
 		{
@@ -164,8 +175,11 @@ namespace IXVIDEX.Win.Reporting.Export
 			object oValue = drData[sField];
 			string sValue = oValue.ToString();
 			string sFormat = drColumn["DataFormat"].ToString();
+			string sType = drColumn["DataType"].ToString();
 			decimal dValue;
-			if (drColumn["DataType"].ToString() == "7")
+			if (sFormat == string.Empty && sType == "6") sFormat = "N" + StaticVariable.MoneyDecimalDigits;
+			if (sFormat == string.Empty && (sType == "5" || sType == "8")) sFormat = "N" + StaticVariable.NumberDecimalDigits;
+			if (sType == "7")
 				return (sValue == "1" || sValue == "True") ? "√" : string.Empty;
 			if (oValue is DateTime)
 				return ((DateTime)oValue).ToString("yyyy-MM-dd");
