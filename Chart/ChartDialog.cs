@@ -3,10 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-
-[assembly: InternalsVisibleTo("IXVIDEX.Tests")]
 
 namespace IXVIDEX.Win.Chart
 {

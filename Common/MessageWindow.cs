@@ -35,10 +35,6 @@ namespace IXVIDEX.Win.Common
 			switch (buttons)
 			{
 				case MessageBoxButtons.OKCancel: AddButtons(buttonPanel, DialogResult.OK, DialogResult.Cancel); break;
-				case MessageBoxButtons.YesNo: AddButtons(buttonPanel, DialogResult.Yes, DialogResult.No); break;
-				case MessageBoxButtons.YesNoCancel: AddButtons(buttonPanel, DialogResult.Yes, DialogResult.No, DialogResult.Cancel); break;
-				case MessageBoxButtons.RetryCancel: AddButtons(buttonPanel, DialogResult.Retry, DialogResult.Cancel); break;
-				case MessageBoxButtons.AbortRetryIgnore: AddButtons(buttonPanel, DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore); break;
 				default: AddButtons(buttonPanel, DialogResult.OK); break;
 			}
 			this.Controls.Add(panel);
@@ -49,7 +45,7 @@ namespace IXVIDEX.Win.Common
 			foreach (DialogResult result in results)
 			{
 				Button button = new Button();
-				button.Text = result.ToString();
+				button.Text = result == DialogResult.OK ? "确定" : "取消";
 				button.DialogResult = result;
 				cPanel.Controls.Add(button);
 				if (this.AcceptButton == null) this.AcceptButton = button;

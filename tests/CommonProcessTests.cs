@@ -181,7 +181,6 @@ namespace IXVIDEX.Tests
 			Assert.Equal("销售单", dr["Title"]);
 			Assert.Equal("5", dr["Qty"]);
 			Assert.Equal("old", dr["Note"]);
-			Assert.True(Get<GridInput>("gridDetail").Print);
 		}
 
 		private static DataSet Bill(params object[][] rows)

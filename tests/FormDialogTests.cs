@@ -12,7 +12,6 @@ using IXVIDEX.WebService;
 using IXVIDEX.Win.Chart;
 using IXVIDEX.Win.Common;
 using IXVIDEX.Win.Frm;
-using IXVIDEX.Win.Reporting.Basics;
 using IXVIDEX.Win.Reporting.Export;
 using IXVIDEX.Win.UserControl;
 using Xunit;

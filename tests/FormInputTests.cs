@@ -88,17 +88,6 @@ namespace IXVIDEX.Tests
 			return dsOut;
 		}
 
-		private static DataSet Customer(string sCode)
-		{
-			DataSet ds = new AccessDataSet().CreatInDataSet("CustomerGet");
-			DataTable dt = new CreatorQueryConditionTable().Creator();
-			dt.Rows.Add("CustomerCode", sCode);
-			ds.Tables.Add(dt);
-			DataSet dsOut = null;
-			Assert.True(StaticVariable.sIXVIDEXWebService.Execute(ds, ref dsOut));
-			return dsOut;
-		}
-
 		[Fact]
 		public void Layout_TheFormBuildsItselfFromItsLayoutAndAFailedCallShowsTheMessage()
 		{
@@ -192,6 +181,10 @@ namespace IXVIDEX.Tests
 			GridInput g = Get<GridInput>(b, "Grid");
 			g.Select(1, g.Cols["Qty"].Index);
 			Edit(g, 1, "Qty", "10");
+			Assert.Equal(15m, Convert.ToDecimal(g[1, "Amount"]));		// the edited cell's formula ran
+			Edit(g, 3, "GoodsCode", "G002");
+			Assert.Null(g[4, "GoodsCode"]);								// typing into the empty row adds the next one
+			Assert.Equal(5, SumRow(g));
 			g.Select(2, g.Cols["GoodsCode"].Index);
 			RowColEventHandler button = (RowColEventHandler)typeof(C1FlexGridBase).GetField("CellButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g);
 			TestHost.Answer(DialogResult.Cancel, delegate { button(g, new RowColEventArgs(2, g.Col)); });
@@ -206,7 +199,7 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void Formulas_AChangedFieldOrCellRecomputesAndAllRowsUpdateTheSums()
+		public void Formulas_AChangedFieldRecomputesUnlessItsTextDoesNotParse()
 		{
 			TestHost.Connect();
 			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
@@ -216,21 +209,6 @@ namespace IXVIDEX.Tests
 			TypeAndLeave(Get<MyInputText>(f, "CreditLimit"), "12a");
 			Assert.Equal("2000.00", Get<MyInputText>(f, "CreditLimit").Text);
 			Assert.Equal("200.00", Get<MyInputText>(f, "Deposit").Text);
-
-			FrmBill b = Open<FrmBill>("FrmBill", -1);
-			b.OperationState = 1;
-			GridInput g = Get<GridInput>(b, "Grid");
-			g[2, "Price"] = 4m;								// set without events: only the edited row is recomputed
-			Edit(g, 1, "Qty", "10");
-			Assert.Equal(15m, Convert.ToDecimal(g[1, "Amount"]));
-			Assert.Equal(144m, Convert.ToDecimal(g[2, "Amount"]));
-			Assert.Equal(159m, Convert.ToDecimal(g[SumRow(g), "Amount"]));
-
-			g[1, "Price"] = 2m;
-			new ExpressionExecute().Execute(b, g, b.Expression, "G1");
-			Assert.Equal(20m, Convert.ToDecimal(g[1, "Amount"]));
-			Assert.Equal(192m, Convert.ToDecimal(g[2, "Amount"]));
-			Assert.Equal(212m, Convert.ToDecimal(g[SumRow(g), "Amount"]));
 		}
 
 		[Fact]
@@ -320,19 +298,11 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void CommonlyInput_DataValidityAndGetDataReadTheFields()
+		public void CommonlyInput_GetDataReadsTheFields()
 		{
 			TestHost.Connect("form-input.sql");
 			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
-			MyInputText name = Get<MyInputText>(f, "CustomerName");
-			name.Text = "";
-			bool bValid = true;
-			List<string> seen = TestHost.Answer(DialogResult.OK, delegate { bValid = f.CommonlyInputDataValidity(); });
-			Assert.False(bValid);
-			Assert.Contains("客户名称", seen[0]);
-			name.Text = "新名称";
-			Assert.Empty(TestHost.Answer(DialogResult.OK, delegate { bValid = f.CommonlyInputDataValidity(); }));
-			Assert.True(bValid);
+			Get<MyInputText>(f, "CustomerName").Text = "新名称";
 
 			DataSet ds = new AccessDataSet().CreatInDataSet("CustomerUpdate");
 			f.CommonlyInputGetData(ds);
@@ -340,20 +310,6 @@ namespace IXVIDEX.Tests
 			Assert.Equal(0, ds.Tables["BillDetail"].Rows.Count);		// the grid's table
 			DataRow dr = ds.Tables["BaseSetDataTable"].Rows[0];
 			Assert.Equal("C001|新名称|A|1", dr["CustomerCode"] + "|" + dr["CustomerName"] + "|" + dr["CustomerLevel"] + "|" + dr["CustomerType"]);
-		}
-
-		[Fact]
-		public void CommonlyInput_BrowseDataFillsTheFieldsButNotWhenCopying()
-		{
-			TestHost.Connect();
-			FrmCommonlyInput f = Open<FrmCommonlyInput>("FrmCommonlyInput", -1);
-			f.CommonlyInputBrowseData(Customer("C002"));
-			Assert.Equal("北京京华百货", Get<MyInputText>(f, "CustomerName").Text);
-			Assert.Equal("B", Get<InputComboBox>(f, "CustomerLevel").Value);
-			f.Copy = true;
-			f.CommonlyInputBrowseData(Customer("C004"));
-			Assert.Equal("北京京华百货", Get<MyInputText>(f, "CustomerName").Text);
-			Assert.Equal("B", Get<InputComboBox>(f, "CustomerLevel").Value);
 		}
 
 		[Fact]

@@ -152,6 +152,9 @@ namespace IXVIDEX.Tests
 				Select(p.Grid, "GoodsCode", "G007");
 				Delete(f.DeleteOperation, delegate { return Server("GoodsQuery").Rows.Count; });
 				Assert.Equal("G006,G008,G009,G010", Cells(p.Grid, "GoodsCode"));
+				((Button)CommonFunction.FindControl(p, "btnLast")).PerformClick();
+				((Button)CommonFunction.FindControl(p, "btnNext")).PerformClick();		// stays on the last page
+				Assert.Equal(3, p.Page);
 				Assert.Empty(Server("GoodsQuery").Select("GoodsCode = 'G007'"));
 			}
 			finally { f.Close(); }

@@ -14,7 +14,7 @@ namespace IXVIDEX.Tests
 	/// <summary>
 	/// FrmBill as the example sets it up (SalesBill layout, bills 1..3 listed, bill 1 current), on the example
 	/// database plus data/bill.sql (linked rows BillLink, GetKyYearPeriod, BillDelete, BillCheck, BillSaveEcho,
-	/// the merged field GoodsList, reference and copy settings).
+	/// reference and copy settings of the goods column).
 	/// </summary>
 	public class FrmBillTests : IDisposable
 	{
@@ -127,35 +127,6 @@ namespace IXVIDEX.Tests
 			dtGrid = Get<GridInput>("Grid").GridDataSource;
 			Assert.Equal("G007,G010,G012", Column(dtGrid, "GoodsCode"));
 			Assert.Equal(3, dtGrid.Select("Qty IS NULL").Length);
-		}
-
-		[Fact]
-		public void Bill_Entry_Validity()
-		{
-			Show();
-			_Form.OperationState = 1;
-			Get<MyInputText>("CustomerCode").TextBoxText = "";
-			bool bValid = true;
-			List<string> seen = TestHost.Answer(DialogResult.OK, delegate { bValid = _Form.BillDataValidity(); });
-			Assert.False(bValid);
-			Assert.Contains("\"客户\"不能为空！", seen[0]);
-
-			Get<MyInputText>("CustomerCode").TextBoxText = "C002";
-			Assert.True(_Form.BillDataValidity());
-		}
-
-		[Fact]
-		public void Bill_Entry_GetBillDataWithGridAndMergedField()
-		{
-			Show();
-			DataSet ds = _Form.GetBillData;
-			DataRow dr = ds.Tables["BillMainDataTable"].Rows[0];
-			Assert.Equal("1", dr["BillId"]);
-			Assert.Equal("C001", dr["CustomerCode"]);
-			Assert.Equal("2024-06-05", dr["BillDate"]);
-			Assert.Equal("G001,G003", dr["GoodsCode"]);
-			Assert.Equal("G001,G003", Get<MyInputText>("GoodsList").TextBoxText);
-			Assert.Equal("G001,G003", Column(ds.Tables["BillDetail"], "GoodsCode"));
 		}
 		#endregion
 

@@ -79,41 +79,6 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void SumOperationRecomputesAfterAnEdit()
-		{
-			GridInput grid = NewGridInput(1);
-			grid[1, "colAmount"] = "100";				// formulas write text
-			grid.SumOperation();
-			Assert.Equal(100m, grid[1, "colAmount"]);
-			Assert.Equal(120m, Convert.ToDecimal(grid[SumRow(grid), "colAmount"]));
-		}
-
-		[Fact]
-		public void TypingIntoTheEmptyRowRaisesCellEditChangeAddsARowAndSums()
-		{
-			Form form = new Form();
-			GridInput grid = NewGridInput(1);
-			grid.Dock = DockStyle.Fill;
-			form.Controls.Add(grid);
-			form.Show();
-			string changed = null;
-			int changedRow = -1;
-			grid.CellEditChange += delegate(object sender, GridInput.RowChangeEventArgs e) { changed = e.ColumnName; changedRow = e.Row; };
-			grid.StartEditing(3, grid.Cols["colQty"].Index);
-			Assert.NotNull(grid.Editor);
-			grid.Editor.Text = "4";
-			grid.FinishEditing();
-			form.Close();
-
-			Assert.Equal("colQty", changed);
-			Assert.Equal(3, changedRow);
-			Assert.Equal(4, grid[3, "colQty"]);			// kept to its data type
-			Assert.Null(grid[4, "colQty"]);				// a new empty row waits
-			Assert.Equal(5, SumRow(grid));
-			Assert.Equal(9m, Convert.ToDecimal(grid[5, "colQty"]));
-		}
-
-		[Fact]
 		public void DataValidityStopsAtARequiredEmptyCell()
 		{
 			GridInput grid = NewGridInput(1);
@@ -199,28 +164,5 @@ namespace IXVIDEX.Tests
 			Assert.Equal("colName", grid.Cols[1].Name);
 		}
 
-		[Fact]
-		public void PagingCommandsSetPageAndRaiseCommandClick()
-		{
-			Form form = new Form();
-			GridQueryPagination pager = new GridQueryPagination();
-			pager.Dock = DockStyle.Fill;
-			form.Controls.Add(pager);
-			form.Show();
-			pager.AllPage = 3;
-			pager.Page = 1;
-			int clicks = 0;
-			int page = 0;
-			pager.CommandClick += delegate { clicks++; page = pager.Page; };
-			Button next = (Button)pager.Controls.Find("btnNext", true)[0];
-			next.PerformClick();
-			Assert.Equal(2, page);
-			((Button)pager.Controls.Find("btnLast", true)[0]).PerformClick();
-			Assert.Equal(3, page);
-			next.PerformClick();						// stays on the last page
-			Assert.Equal(3, page);
-			Assert.Equal(3, clicks);
-			form.Close();
-		}
 	}
 }

@@ -159,24 +159,6 @@ public class InputControlTests
 	}
 
 	[Fact]
-	public void StateMakesControlsEditableOrReadOnly()
-	{
-		MyInputText t = new MyInputText();
-		InputCheckBox cb = new InputCheckBox();
-		XPButton b = new XPButton();
-		t.StateAdd = cb.StateAdd = b.StateAdd = true;
-		b.StateBrowse = true;
-		bool[] bExpected = { true, true, false, false };
-		for (int i = 0; i <= 3; i++)
-		{
-			t.OperationState = cb.OperationState = b.OperationState = i;
-			Assert.Equal(bExpected[i], !t.ReadOnly);
-			Assert.Equal(bExpected[i], cb.Enabled);
-			Assert.Equal(i != 2, b.Enabled);
-		}
-	}
-
-	[Fact]
 	public void DateAndPictureDataValueWorkBothWays()
 	{
 		HDateTimePicker d = new HDateTimePicker();

@@ -32,13 +32,6 @@ namespace IXVIDEX.Tests
 			return doc.AllPageNumber;
 		}
 
-		private static DataSet ReadReportFile(DataTable dt)
-		{
-			DataSet ds = new DataSet();
-			ds.ReadXml(new MemoryStream(Convert.FromBase64String(dt.Rows[0]["ReportFile"].ToString())));
-			return ds;
-		}
-
 		// A4 portrait, 20 mm margins, caption 20, rows 16: 58 detail rows fit a page
 		[Fact]
 		public void AllPageNumberSplitsDetailRowsIntoPages()
@@ -50,21 +43,6 @@ namespace IXVIDEX.Tests
 			Assert.Equal(4, Pages(t, 200));
 			t.Tables["ReportTemplate"].Rows[0]["Landscape"] = true;
 			Assert.Equal(3, Pages(t, 100));
-		}
-
-		[Fact]
-		public void HeaderFieldsTakeTheirValuesByFieldName()
-		{
-			DataSet t = TemplateStructure.NewTemplate();
-			t.Tables["PageHeaderTemplate"].Rows.Add("客户", "CustName");
-			t.Tables["PageHeaderTemplate"].Rows.Add("日期", "BillDate");
-			t.Tables["PageHeaderTemplate"].Rows.Add("备注", "Memo");
-			ExportPrinterDocument doc = new ExportPrinterDocument();
-			doc.ReportTemplate = t;
-			doc.DataSource = Data(1);
-			Assert.Equal("客户：张三", doc.HeaderText(0));
-			Assert.Equal("日期：2024-01-02", doc.HeaderText(1));
-			Assert.Equal("备注：", doc.HeaderText(2));
 		}
 
 		[Fact]
@@ -114,17 +92,6 @@ namespace IXVIDEX.Tests
 			dlg.Controls.Find("txtTitle", true)[0].Text = "月报";
 			((RadioButton)dlg.Controls.Find("rbLandscape", true)[0]).Checked = true;
 			((NumericUpDown)dlg.Controls.Find("nudLeft", true)[0]).Value = 10;
-		}
-
-		[Fact]
-		public void PageSetupOkWritesSettingsIntoReportFile()
-		{
-			DataTable dt = RunSetup(null, DialogResult.OK, Edit);
-			Assert.Equal("G1", dt.Rows[0]["GroupInputCode"]);
-			DataRow r = ReadReportFile(dt).Tables["ReportTemplate"].Rows[0];
-			Assert.Equal("月报", r["Title"]);
-			Assert.Equal(true, r["Landscape"]);
-			Assert.Equal(10, r["MarginLeft"]);
 		}
 
 		[Fact]

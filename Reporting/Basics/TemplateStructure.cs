@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("IXVIDEX.Tests")]
-
 namespace IXVIDEX.Win.Reporting.Basics
 {
 	/// <summary>

@@ -84,7 +84,6 @@ namespace IXVIDEX.Win.UserControl
 			Rows.Fixed = 1;
 			StartEdit += new RowColEventHandler(Grid_StartEdit);
 			AfterEdit += new RowColEventHandler(Grid_AfterEdit);
-			KeyPressEdit += new KeyPressEditEventHandler(Grid_KeyPressEdit);
 			CellButtonClick += new RowColEventHandler(Grid_CellButtonClick);
 			AfterRowColChange += new RangeEventHandler(Grid_AfterRowColChange);
 			KeyDown += new KeyEventHandler(Grid_KeyDown);
@@ -538,17 +537,6 @@ namespace IXVIDEX.Win.UserControl
 		private void Grid_StartEdit(object sender, RowColEventArgs e)
 		{
 			_OldValue = this[e.Row, e.Col];
-		}
-
-		private void Grid_KeyPressEdit(object sender, KeyPressEditEventArgs e)
-		{
-			GridColmn c = _Colmns[Cols[e.Col].Name];
-			if (c == null || char.IsControl(e.KeyChar) || char.IsDigit(e.KeyChar) || c.ReturnClientData) return;
-			string sAllowed = null;
-			if (c.DataType == ColumnDataType.Integer) sAllowed = "-";
-			else if (c.IsNumber) sAllowed = "-.";
-			else if (c.DataType == ColumnDataType.DateTime) sAllowed = "-/.";
-			if (sAllowed != null && sAllowed.IndexOf(e.KeyChar) < 0) e.Handled = true;
 		}
 
 		private void Grid_AfterEdit(object sender, RowColEventArgs e)

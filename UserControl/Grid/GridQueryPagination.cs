@@ -17,7 +17,6 @@ namespace IXVIDEX.Win.UserControl
 		private GridQuery _Grid;
 		private Panel pnlBar;
 		private Label lblInfo;
-		private TextBox txtPage;
 		private int _Page = 1;
 		private int _AllPage = 1;
 		private int _AllRows = 0;
@@ -46,14 +45,9 @@ namespace IXVIDEX.Win.UserControl
 				pnlBar.Controls.Add(btn);
 				iLeft += 50;
 			}
-			txtPage = new TextBox();
-			txtPage.Name = "txtPage";
-			txtPage.Bounds = new Rectangle(iLeft + 4, 4, 40, 20);
-			txtPage.KeyDown += new KeyEventHandler(txtPage_KeyDown);
 			lblInfo = new Label();
 			lblInfo.AutoSize = true;
-			lblInfo.Location = new Point(iLeft + 50, 7);
-			pnlBar.Controls.Add(txtPage);
+			lblInfo.Location = new Point(iLeft + 4, 7);
 			pnlBar.Controls.Add(lblInfo);
 			Controls.Add(_Grid);
 			Controls.Add(pnlBar);
@@ -126,7 +120,6 @@ namespace IXVIDEX.Win.UserControl
 
 		private void ShowInfo()
 		{
-			txtPage.Text = _Page.ToString();
 			lblInfo.Text = "第 " + _Page + "/" + _AllPage + " 页    第 " + _BeginRow + "-" + _EndRow + " 行, 共 " + _AllRows + " 行";
 		}
 
@@ -150,15 +143,6 @@ namespace IXVIDEX.Win.UserControl
 				case "btnNext": Command(_Page + 1); break;
 				default: Command(_AllPage); break;
 			}
-		}
-
-		private void txtPage_KeyDown(object sender, KeyEventArgs e)
-		{
-			int iPage;
-			if (e.KeyCode != Keys.Enter) return;
-			if (int.TryParse(txtPage.Text.Trim(), out iPage)) Command(iPage);
-			else ShowInfo();
-			e.Handled = true;
 		}
 	}
 }

@@ -11,17 +11,14 @@ namespace C1.Win.C1FlexGrid
 {
 	public delegate void RowColEventHandler(object sender, RowColEventArgs e);
 	public delegate void RangeEventHandler(object sender, RangeEventArgs e);
-	public delegate void KeyPressEditEventHandler(object sender, KeyPressEditEventArgs e);
 
 	public class RowColEventArgs : EventArgs
 	{
 		private int _Row;
 		private int _Col;
-		private bool _Cancel;
 		public RowColEventArgs(int row, int col) { _Row = row; _Col = col; }
 		public int Row { get { return _Row; } }
 		public int Col { get { return _Col; } }
-		public bool Cancel { get { return _Cancel; } set { _Cancel = value; } }
 	}
 
 	public struct CellRange
@@ -33,20 +30,9 @@ namespace C1.Win.C1FlexGrid
 	{
 		private CellRange _OldRange;
 		private CellRange _NewRange;
-		private bool _Cancel;
 		public RangeEventArgs(CellRange oldRange, CellRange newRange) { _OldRange = oldRange; _NewRange = newRange; }
 		public CellRange OldRange { get { return _OldRange; } }
 		public CellRange NewRange { get { return _NewRange; } }
-		public bool Cancel { get { return _Cancel; } set { _Cancel = value; } }
-	}
-
-	public class KeyPressEditEventArgs : KeyPressEventArgs
-	{
-		private int _Row;
-		private int _Col;
-		internal KeyPressEditEventArgs(int row, int col, char key) : base(key) { _Row = row; _Col = col; }
-		public int Row { get { return _Row; } }
-		public int Col { get { return _Col; } }
 	}
 
 	public enum AllowDraggingEnum { None, Columns, Rows, Both }

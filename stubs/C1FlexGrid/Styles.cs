@@ -22,7 +22,6 @@ namespace C1.Win.C1FlexGrid
 		private CellStyle _Highlight = new CellStyle();
 		private CellStyle _Focus = new CellStyle();
 		private CellStyle _EmptyArea = new CellStyle();
-		private CellStyle _Alternate = new CellStyle();
 
 		public CellStyleCollection()
 		{
@@ -60,7 +59,6 @@ namespace C1.Win.C1FlexGrid
 		public CellStyle Highlight { get { return _Highlight; } }
 		public CellStyle Focus { get { return _Focus; } }
 		public CellStyle EmptyArea { get { return _EmptyArea; } }
-		public CellStyle Alternate { get { return _Alternate; } }
 
 		private CellStyle Get(string sName)
 		{
@@ -71,7 +69,6 @@ namespace C1.Win.C1FlexGrid
 				case "Highlight": return _Highlight;
 				case "Focus": return _Focus;
 				case "EmptyArea": return _EmptyArea;
-				case "Alternate": return _Alternate;
 			}
 			return null;
 		}

@@ -1,5 +1,5 @@
 -- Test data for FrmBillTests, run after example.sql: a linked (consign) table read with a bill, the accounting
--- period, delete and check objects, a save that echoes what it received, a merged field and reference/copy settings.
+-- period, delete and check objects, a save that echoes what it received, reference/copy settings of a grid column.
 CREATE TABLE BillLink (BillId INTEGER, SourceCode TEXT);
 INSERT INTO BillLink VALUES (2, 'SO-7'), (2, 'SO-8');
 INSERT INTO ServerObject (ObjectCode, Seq, SourceTable, Sql, ReturnTableName) VALUES
@@ -9,9 +9,4 @@ INSERT INTO ServerObject (ObjectCode, Seq, SourceTable, Sql, ReturnTableName) VA
 	('BillCheck', 1, '', 'UPDATE Bill SET Remark = ''已审核'' WHERE BillId = @BillId', ''),
 	('BillSaveEcho', 1, 'BillLink', 'SELECT @BillId AS BillId, @SourceCode AS SourceCode', 'LinkSent'),
 	('BillSaveEcho', 2, 'BillMainDataTable', 'SELECT 9 AS BillId, ''XS-9'' AS BillCode, @KjYear AS KjYear, @Period AS Period', 'BillIdCode');
-INSERT INTO InputControlList (StylesCode, Seq, ControlType, ItemID, ItemName, ItemTop, ItemLeft, ItemWidth, ItemHeight, FieldName,
-	ReferenceFieldName, ReferenceMerge, ReturnData) VALUES ('SalesBill', 8, '3', 'GoodsList', '商品:', '82', '600', '160', '22', 'GoodsCode',
-	'GoodsCode', 'True', 'True');
-UPDATE InputControlList SET ReferenceFieldName = 'SrcCustomer', CopyData = 'True' WHERE StylesCode = 'SalesBill' AND ItemID = 'CustomerCode';
-UPDATE InputControlList SET ReferenceFieldName = 'SrcRemark' WHERE StylesCode = 'SalesBill' AND ItemID = 'Remark';
 UPDATE BillGridList SET ReferenceFieldName = 'SrcGoods', CopyData = 'True' WHERE StylesCode = 'SalesBillGrid' AND ColumnId = 'GoodsCode';
