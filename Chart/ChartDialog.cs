@@ -102,17 +102,22 @@ namespace IXVIDEX.Win.Chart
 		private void FillList(CheckedListBox clb, DataTable dt)
 		{
 			if (dt == null) return;
+			ArrayList al = new ArrayList();
 			foreach (DataRow dr in dt.Rows)
+			{
+				if (clb == clbRows && !IsDataRow(dr)) continue;
 				clb.Items.Add(Caption(dr), IsSelected(dr));
-			clb.Tag = dt;
+				al.Add(dr);
+			}
+			clb.Tag = al;
 			clb.ItemCheck += new ItemCheckEventHandler(List_ItemCheck);
 		}
 
 		// 勾选写回 Select 列并重画
 		private void List_ItemCheck(object sender, ItemCheckEventArgs e)
 		{
-			DataTable dt = (DataTable)((Control)sender).Tag;
-			dt.Rows[e.Index]["Select"] = e.NewValue == CheckState.Checked;
+			ArrayList al = (ArrayList)((Control)sender).Tag;
+			((DataRow)al[e.Index])["Select"] = e.NewValue == CheckState.Checked;
 			Invalidate();
 		}
 
@@ -127,6 +132,12 @@ namespace IXVIDEX.Win.Chart
 			return Convert.ToString(dr["Select"]).ToLower() == "true";
 		}
 
+		// 横坐标的行 Key 为 DataSource 的行号；数据行以外的(如合计行)不列也不画
+		private bool IsDataRow(DataRow dr)
+		{
+			return _DataSource != null && int.Parse(Convert.ToString(dr["Key"])) < _DataSource.Rows.Count;
+		}
+
 		/// <summary>
 		/// 勾选的系列与横坐标，及数值 dValues[系列,行]：系列 Key 为 DataSource 的列，行 Key 为行号(数据行以外的不画)；非数值记 0
 		/// </summary>
@@ -139,7 +150,7 @@ namespace IXVIDEX.Win.Chart
 				foreach (DataRow dr in _ColumnTitle.Rows)
 					if (IsSelected(dr)) alSeries.Add(dr);
 				foreach (DataRow dr in _RowsTitle.Rows)
-					if (IsSelected(dr) && int.Parse(Convert.ToString(dr["Key"])) < _DataSource.Rows.Count) alRows.Add(dr);
+					if (IsSelected(dr) && IsDataRow(dr)) alRows.Add(dr);
 			}
 			sSeries = new string[alSeries.Count];
 			sRows = new string[alRows.Count];

@@ -424,7 +424,7 @@ namespace IXVIDEX.Win.Frm
 				CommonProcess cp=new CommonProcess();
 				cp.UpdateQueryGridRow(gridQuery1, BrowseRowQueryCondition, e);
 				TreeNode tn=Common.CommonFunction.TreeCallRecursive(treeView1,e.Row[TreeCodeFieldCode].ToString().Trim());
-				tn.Text="("+e.Row[TreeCodeFieldCode].ToString().Trim()+")"+e.Row[TreeNameFieldCode].ToString().Trim();
+				if(tn!=null) tn.Text="("+e.Row[TreeCodeFieldCode].ToString().Trim()+")"+e.Row[TreeNameFieldCode].ToString().Trim();
 			}
 			else if (e.Action == System.Data.DataRowAction.Add)
 			{

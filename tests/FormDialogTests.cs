@@ -277,6 +277,20 @@ namespace IXVIDEX.Tests
 			bool bSaved = false;
 			Quiet(delegate { bSaved = f.Save(); });
 			Assert.True(bSaved);
+			// a code that isn't stored fails its check on leaving, and the query and the save refuse it
+			Control box = null;
+			foreach (Control c in code.Controls) if (c is TextBox) box = c;
+			List<string> seen = TestHost.Answer(DialogResult.OK, delegate
+			{
+				box.Focus();
+				box.Text = "C999";
+				Get<MyInputText>(f, "Phone").Focus();
+				Get<Button>(f, "QueryButton").PerformClick();
+				bSaved = f.Save();
+			});
+			Assert.Equal(3, seen.FindAll(delegate(string s) { return s.Contains("C999"); }).Count);
+			Assert.False(bSaved);
+			Assert.Equal("北京京华百货", Get<MyInputText>(f, "CustomerName").TextBoxText);
 			f.Close();
 			DataRow dr = Customer("C002");
 			Assert.Equal("010-1", dr["Phone"]);
@@ -292,8 +306,8 @@ namespace IXVIDEX.Tests
 			f.Close();
 		}
 
-		// Sets the title in the page setup of the list and confirms; returns the title the dialog opened with
-		private static string PrintSetup(FrmList f, string sTitle)
+		// Sets the title and paper in the page setup of the list and confirms; returns the title the dialog opened with
+		private static string PrintSetup(FrmList f, string sTitle, string sPaper)
 		{
 			string sShown = null;
 			Opened<PageSetupDialog>(DialogResult.Cancel, delegate(PageSetupDialog d)
@@ -301,6 +315,7 @@ namespace IXVIDEX.Tests
 				Control txt = d.Controls.Find("txtTitle", true)[0];
 				sShown = txt.Text;
 				txt.Text = sTitle;
+				((ComboBox)d.Controls.Find("cboPaper", true)[0]).SelectedItem = sPaper;
 				((Button)d.AcceptButton).PerformClick();
 			}, delegate { Press(f.toolBarBase, "PrintSetButton"); });
 			return sShown;
@@ -310,10 +325,17 @@ namespace IXVIDEX.Tests
 		public void PrintSetup_FromAListForm_KeepsTheTemplateUnderTheListsStylesCode()
 		{
 			TestHost.Connect();
+			List<string> before = Pdfs();
 			FrmList f = Show<FrmList>("FrmList");
-			Assert.Equal("示例报表", PrintSetup(f, "客户一览"));
-			Assert.Equal("客户一览", PrintSetup(f, "客户清单"));
+			Assert.Equal("示例报表", PrintSetup(f, "客户一览", "A4"));
+			Assert.Equal("客户一览", PrintSetup(f, "客户清单", "A5"));
+			Assert.Same(StaticVariable.dsReportData.Tables["System_Report"], f.ReportTemplate);	// the template that preview and print use
+			Quiet(delegate { Press(f.toolBarBase, "查询"); });
+			TestHost.Answer(DialogResult.OK, delegate { Press(f.toolBarBase, "PrintButton"); });
 			f.Close();
+			string sText = Printed(before, "客户清单");
+			Assert.Contains("50,000.00", sText);							// on narrow paper the text shrinks with the columns
+			Assert.Contains("0571-8765432", sText);
 			DataRow dr = f.ReportTemplate.Rows[0];
 			Assert.Equal("CustomerList", dr["GroupInputCode"]);
 			DataSet t = new DataSet();
@@ -374,16 +396,20 @@ namespace IXVIDEX.Tests
 				if (c is CheckedListBox) lists.Insert(0, (CheckedListBox)c);
 			Assert.Equal("信用额度", lists[0].CheckedItems[0]);
 			Assert.Equal("上海华联商贸有限公司", lists[1].Items[0]);
-			// the ticked series is drawn in the first colour
+			Assert.Equal(5, lists[1].Items.Count);						// the five customers, not the sum row
+			// the ticked series is drawn in the first colour: a bar for each customer with a credit limit (C005 has none)
 			using (Bitmap bmp = new Bitmap(dlg.ClientSize.Width, dlg.ClientSize.Height))
 			{
 				using (Graphics g = Graphics.FromImage(bmp))
 					typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { new PaintEventArgs(g, dlg.ClientRectangle) });
-				int iBar = 0;
-				for (int x = 0; x < bmp.Width; x += 2)
-					for (int y = 0; y < bmp.Height; y += 2)
-						if (bmp.GetPixel(x, y).ToArgb() == Color.SteelBlue.ToArgb()) iBar++;
-				Assert.True(iBar > 100);
+				int iBottom = 0;
+				for (int x = 0; x < bmp.Width; x++)
+					for (int y = 0; y < bmp.Height; y++)
+						if (bmp.GetPixel(x, y).ToArgb() == Color.SteelBlue.ToArgb()) iBottom = Math.Max(iBottom, y);
+				int iBars = 0;
+				for (int x = 1; x < bmp.Width; x++)
+					if (bmp.GetPixel(x, iBottom - 2).ToArgb() == Color.SteelBlue.ToArgb() && bmp.GetPixel(x - 1, iBottom - 2).ToArgb() != Color.SteelBlue.ToArgb()) iBars++;
+				Assert.Equal(4, iBars);
 			}
 		}
 	}

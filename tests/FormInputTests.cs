@@ -220,6 +220,9 @@ namespace IXVIDEX.Tests
 			MyInputText name = Get<MyInputText>(f, "CustomerName");
 			Application.DoEvents();
 			Assert.Same(name, f.ActiveControl);				// edit state: the focus goes through the tab page to DefaultFocus
+			typeof(ContainerControl).GetMethod("ProcessTabKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { false });
+			Application.DoEvents();
+			Assert.Same(f.SaveButton, f.ActiveControl);		// Shift+Tab leaves the tab control backwards
 			Assert.True(code.ReadOnly);
 			Assert.False(name.ReadOnly);
 			Assert.True(Get<MyInputText>(f, "Deposit").ReadOnly);
@@ -256,6 +259,8 @@ namespace IXVIDEX.Tests
 			Part(region, typeof(TextBox)).Text = "0";
 			Assert.Empty(TestHost.Answer(DialogResult.OK, delegate { Part(region, typeof(Button)).Focus(); Application.DoEvents(); }));
 			Assert.Empty(seen);
+			TestHost.Answer(DialogResult.Cancel, delegate { Raise(Part(region, typeof(Button)), "OnClick", EventArgs.Empty); });
+			Assert.True(Part(region, typeof(TextBox)).Focused);			// a cancelled lookup gives the focus back to the box
 			Assert.Contains("\"0\"无效", TestHost.Answer(DialogResult.OK, delegate { Get<MyInputText>(f, "Phone").Focus(); Application.DoEvents(); })[0]);
 			Assert.Equal(new string[] { "Changed:RegionCode" }, seen.ToArray());
 
@@ -264,15 +269,21 @@ namespace IXVIDEX.Tests
 			b.InputItemEnter += Log(seen, "Enter");
 			b.InputItemLeave += Log(seen, "Leave");
 			GridInput g = Get<GridInput>(b, "Grid");
+			seen.Clear();
 			g.Focus();
 			g.StartEditing(1, g.Cols["Qty"].Index);
 			Application.DoEvents();
-			seen.Clear();
 			g.Editor.Text = "10";
 			g.FinishEditing();
 			Application.DoEvents();
-			Assert.Empty(seen);								// the focus went straight back to the grid
-			Assert.True(g.Focused);
+			Assert.True(g.Focused);							// the focus went straight back to the grid
+			g.StartEditing(1, g.Cols["Price"].Index);
+			g.Editor.Text = "99";
+			Part(Get<MyInputText>(b, "Remark"), typeof(TextBox)).Focus();		// a click on another field during an edit
+			Application.DoEvents();
+			Assert.Equal(new string[] { "Enter:Grid", "Leave:Grid", "Enter:Remark" }, seen.ToArray());
+			Assert.Equal(99m, Convert.ToDecimal(g[1, "Price"]));
+			Assert.True(Get<MyInputText>(b, "Remark").ContainsFocus);
 		}
 
 		[Fact]

@@ -250,6 +250,16 @@ namespace IXVIDEX.Tests
 				Assert.Equal("(1002)银行存款(人民币)", CommonFunction.TreeCallRecursive(f.treeView1, "1002").Text);
 			}
 			finally { f.Close(); }
+			// without a root name there is no tree: a changed row reaches the grid alone
+			FrmTreeList g = (FrmTreeList)Example.Host.CreateForm("FrmTreeList");
+			g.TreeRootName = string.Empty;
+			g.Show();
+			TestHost.Answer(DialogResult.OK, delegate { g.QueryOperation(null); });
+			Select(g.gridQuery1, "AccountCode", "1002");
+			g.UpdateBrowseRowQueryCondition();
+			g.QueryReturnTable.Select("AccountCode = '1002'")[0]["AccountName"] = "银行存款(美元)";
+			Assert.Equal(Find(g.gridQuery1, "AccountName", "银行存款(美元)"), Find(g.gridQuery1, "AccountCode", "1002"));
+			g.Close();
 		}
 		#endregion
 

@@ -258,7 +258,7 @@ namespace IXVIDEX.Win.Reporting.Export
 			}
 			y += HeaderLines() * LineHeight;
 
-			// 列宽超出页宽时按比例缩小
+			// 列宽超出页宽时按比例缩小，表体与列标题的文字同比缩小
 			DataTable dd = _ReportTemplate.Tables["DetailsTemplate"];
 			float[] fWidths = new float[dd.Rows.Count];
 			float fTotal = 0;
@@ -267,10 +267,12 @@ namespace IXVIDEX.Win.Reporting.Export
 				fWidths[i] = Convert.ToSingle(dd.Rows[i]["ColumnWidth"]);
 				fTotal += fWidths[i];
 			}
+			float fShrink = fTotal > w ? w / fTotal : 1f;
 			for (int i = 0; i < fWidths.Length; i++)
 			{
-				if (fTotal > w) fWidths[i] = fWidths[i] * w / fTotal;
+				fWidths[i] = fWidths[i] * fShrink;
 			}
+			Font fCell = new Font(FontName, 9f * _FontScale * fShrink);
 
 			int iCaptionHeight = GetInt("CaptionRowHeight");
 			int iRowHeight = GetInt("RowHeight");
@@ -283,7 +285,7 @@ namespace IXVIDEX.Win.Reporting.Export
 					sTexts[i] = dd.Rows[i]["HeaderText" + (r + 1)].ToString();
 					sfCols[i] = sfCenter;
 				}
-				DrawCells(g, fText, x, y, iCaptionHeight, fWidths, sTexts, sfCols);
+				DrawCells(g, fCell, x, y, iCaptionHeight, fWidths, sTexts, sfCols);
 				y += iCaptionHeight;
 			}
 
@@ -300,7 +302,7 @@ namespace IXVIDEX.Win.Reporting.Export
 				{
 					sTexts[i] = CellText(dd.Rows[i], _Rows[n]);
 				}
-				DrawCells(g, fText, x, y, iRowHeight, fWidths, sTexts, sfCols);
+				DrawCells(g, fCell, x, y, iRowHeight, fWidths, sTexts, sfCols);
 				y += iRowHeight;
 			}
 
@@ -308,6 +310,7 @@ namespace IXVIDEX.Win.Reporting.Export
 			g.DrawString(sPage, fText, Brushes.Black, R(x, _Area.Bottom - LineHeight, w, LineHeight), sfCenter);
 			fTitle.Dispose();
 			fText.Dispose();
+			fCell.Dispose();
 		}
 
 		/// <summary>

@@ -131,7 +131,7 @@ namespace IXVIDEX.Win.Reporting.Export
 			// 无模板时取预览所用的全局模板(StaticVariable.dsReportData的System_Report)
 			DataSet dsReport = IXVIDEX.Win.Common.StaticVariable.dsReportData;
 			if (_ReportTemplate == null && dsReport != null && dsReport.Tables["System_Report"] != null)
-				_ReportTemplate = dsReport.Tables["System_Report"].Copy();
+				_ReportTemplate = dsReport.Tables["System_Report"];
 			string sReportFile = string.Empty;
 			if (_ReportTemplate != null && _ReportTemplate.Rows.Count > 0)
 				sReportFile = _ReportTemplate.Rows[0]["ReportFile"].ToString();

@@ -76,7 +76,7 @@ namespace IXVIDEX.Win.UserControl
 			txtInput.TextChanged += new EventHandler(txtInput_TextChanged);
 			txtInput.KeyDown += new KeyEventHandler(txtInput_KeyDown);
 			txtInput.KeyPress += new KeyPressEventHandler(txtInput_KeyPress);
-			this.Leave += new EventHandler(txtInput_Leave);
+			this.Leave += new EventHandler(MyInputText_Leave);
 			btnHelp = new Button();
 			btnHelp.Text = "...";
 			btnHelp.TabStop = false;
@@ -292,7 +292,7 @@ namespace IXVIDEX.Win.UserControl
 			bTextChanged = true;
 		}
 
-		private void txtInput_Leave(object sender, EventArgs e)
+		private void MyInputText_Leave(object sender, EventArgs e)
 		{
 			if (!bTextChanged) return;
 			txtInput.Text = FormatValue(txtInput.Text);
@@ -360,9 +360,11 @@ namespace IXVIDEX.Win.UserControl
 			if (_SpecialHelp || _ConsultSql.Trim() == string.Empty || txtInput.ReadOnly) return;
 			if (BeforeShowConsult != null) BeforeShowConsult(this, EventArgs.Empty);
 			DataRow dr = ConsultWindow.ShowConsult(_ConsultCode, _ConsultSql, lblCaption.Text.Replace(":", "").Replace("：", ""));
-			if (dr == null) return;
-			TextBoxText = dr[0].ToString().Trim();
-			CheckAndNotify();
+			if (dr != null)
+			{
+				TextBoxText = dr[0].ToString().Trim();
+				CheckAndNotify();
+			}
 			txtInput.Focus();
 		}
 

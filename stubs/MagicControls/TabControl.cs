@@ -18,6 +18,12 @@ namespace Crownwood.Magic.Controls
 		public bool IDEPixelArea { get { return _IDEPixelArea; } set { _IDEPixelArea = value; } }
 		public bool IDEPixelBorder { get { return _IDEPixelBorder; } set { _IDEPixelBorder = value; } }
 
+		// Tab and Shift+Tab pass over the control itself, into or out of its pages
+		public TabControl()
+		{
+			TabStop = false;
+		}
+
 		// the focus goes on into the selected page, once the page is filled
 		protected override void OnGotFocus(EventArgs e)
 		{
