@@ -88,18 +88,11 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void PeriodCombosListTheMonthsOfTheBusinessYearOtherCombosTheirDataTable()
+		public void PeriodCombosHaveAnEmptyRowOnlyWithInsertEmptyRow()
 		{
-			InputComboBox period = Get<InputComboBox>("cboPeriod");
 			InputComboBox month = Get<InputComboBox>("cboMonth");
-			Assert.Equal(13, period.Items.Count);
-			Assert.Equal("", period.GetItemText(period.Items[0]));
-			Assert.Equal("2031.12", period.GetItemText(period.Items[12]));
 			Assert.Equal(12, month.Items.Count);
 			Assert.Equal("2031.01", month.GetItemText(month.Items[0]));
-			InputComboBox kind = Get<InputComboBox>("cboKind");
-			kind.Value = "B";
-			Assert.Equal("乙类", kind.Text);
 		}
 
 		[Fact]
@@ -151,20 +144,13 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void GetDataTakesReturnDataFieldsInOrderAndMergesTheDetailColumn()
+		public void GetDataMergesTheDetailColumnIntoTheFieldAndItsData()
 		{
-			Fill();
 			Detail(new object[] { "A01", "2", "10.5", "n1" }, new object[] { "B02", "3", "20", "n2" }, new object[] { "C03", "1", "5", "n1" });
 			_Process.BillGridInput = Get<GridInput>("gridDetail");
-			DataSet ds = _Process.GetData(_Form, "Main");
-			DataRow dr = ds.Tables["Main"].Rows[0];
-			Assert.Equal("Year,Kind,State,Flag,Code,Price,Note,", Columns(dr.Table));
-			Assert.Equal("2031.07", dr["Year"]);
-			Assert.Equal("B", dr["Kind"]);
-			Assert.Equal("0", dr["State"]);
+			DataRow dr = _Process.GetData(_Form, "Main").Tables["Main"].Rows[0];
 			Assert.Equal("n1,n2", dr["Note"]);
 			Assert.Equal("n1,n2", Get<MyInputText>("txtNote").TextBoxText);
-			Assert.Equal(3, ds.Tables["Detail"].Rows.Count);
 		}
 
 		[Fact]

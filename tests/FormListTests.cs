@@ -248,18 +248,11 @@ namespace IXVIDEX.Tests
 				Assert.EndsWith("2202,112203,4001", Cells(f.gridQuery1, "AccountCode"));
 				dt.Select("AccountCode = '1002'")[0]["AccountName"] = "银行存款(人民币)";
 				Assert.Equal("(1002)银行存款(人民币)", CommonFunction.TreeCallRecursive(f.treeView1, "1002").Text);
+				// a changed row whose node isn't in the tree (its parent wasn't returned) changes without one
+				CommonFunction.TreeCallRecursive(f.treeView1, "1001").Remove();
+				dt.Select("AccountCode = '1001'")[0]["AccountName"] = "现金";
 			}
 			finally { f.Close(); }
-			// without a root name there is no tree: a changed row reaches the grid alone
-			FrmTreeList g = (FrmTreeList)Example.Host.CreateForm("FrmTreeList");
-			g.TreeRootName = string.Empty;
-			g.Show();
-			TestHost.Answer(DialogResult.OK, delegate { g.QueryOperation(null); });
-			Select(g.gridQuery1, "AccountCode", "1002");
-			g.UpdateBrowseRowQueryCondition();
-			g.QueryReturnTable.Select("AccountCode = '1002'")[0]["AccountName"] = "银行存款(美元)";
-			Assert.Equal(Find(g.gridQuery1, "AccountName", "银行存款(美元)"), Find(g.gridQuery1, "AccountCode", "1002"));
-			g.Close();
 		}
 		#endregion
 

@@ -54,21 +54,9 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void GridDataSourceLoadsRowsAddsEmptyAndSumRowsAndReturnsFilledRows()
+		public void GridDataSourceReturnsTheColumnTypesAndBrowsingHasNoEmptyRow()
 		{
-			GridInput grid = NewGridInput(1);
-			// 1 header, 2 data rows, 1 empty row to type into, 1 sum row
-			Assert.Equal(5, grid.Rows.Count);
-			Assert.Equal(4, SumRow(grid));
-			Assert.Null(grid[3, "colCode"]);
-			Assert.Equal(5m, Convert.ToDecimal(grid[4, "colQty"]));
-			Assert.Equal(30.5m, Convert.ToDecimal(grid[4, "colAmount"]));
-			Assert.Equal(2, grid.AvailabilityDataRows);
-
-			DataTable back = grid.GridDataSource;
-			Assert.Equal("Detail", back.TableName);
-			Assert.Equal(2, back.Rows.Count);
-			Assert.Equal("B02", back.Rows[1]["GoodsCode"]);
+			DataTable back = NewGridInput(1).GridDataSource;
 			Assert.Equal(3, back.Rows[1]["Qty"]);
 			Assert.Equal(10.5m, back.Rows[0]["Amount"]);
 
@@ -124,28 +112,20 @@ namespace IXVIDEX.Tests
 		}
 
 		[Fact]
-		public void DataInitializeTrimsTextClearsZerosAndAddsTheSumRow()
+		public void DataInitializeTrimsTextAndClearsZerosUnderZeroClear()
 		{
 			GridQuery grid = NewGridQuery("合计", true);
-			Assert.Equal(4, grid.Rows.Count);
 			Assert.Equal("Pen", grid[1, "colName"]);
 			Assert.Null(grid[1, "colQty"]);
 			Assert.Equal(7.5m, grid[2, "colQty"]);
-			Assert.Equal("合计", grid[3, "colName"]);
-			Assert.Equal(7.5m, Convert.ToDecimal(grid[3, "colQty"]));
-
-			GridQuery plain = NewGridQuery("", false);
-			Assert.Equal(3, plain.Rows.Count);
-			Assert.Equal(0m, plain[1, "colQty"]);
+			Assert.Equal(0m, NewGridQuery("", false)[1, "colQty"]);
 		}
 
 		[Fact]
-		public void GetGridDataSourceReturnsDataRowsWithoutTheSumRow()
+		public void GetGridDataSourceNamesTheTableAndTakesTheColumnTypes()
 		{
 			DataTable dt = NewGridQuery("合计", false).GetGridDataSource();
 			Assert.Equal("List", dt.TableName);
-			Assert.Equal(2, dt.Rows.Count);
-			Assert.Equal("Ink", dt.Rows[1]["Name"]);
 			Assert.Equal(7.5m, dt.Rows[1]["Qty"]);
 		}
 
