@@ -60,9 +60,21 @@ namespace IXVIDEX.Win.Common
 
 		public static DialogResult Show(string sText, string sCaption, MessageBoxButtons buttons, MessageBoxIcon icon)
 		{
+			// Mono: a message shown while the focus moves leaves no control with the keyboard, and the pressed one with the mouse;
+			// once it closes, the form that held the focus gives both back to its active field
+			Form fOwner = null;
+			foreach (Form f in Application.OpenForms) if (f.ContainsFocus) fOwner = f;
 			using (MessageWindow window = new MessageWindow(sText, sCaption, buttons))
 			{
-				return window.ShowDialog();
+				DialogResult result = window.ShowDialog();
+				if (fOwner != null) fOwner.BeginInvoke(new MethodInvoker(delegate
+				{
+					Control c = fOwner;
+					while (c is ContainerControl && ((ContainerControl)c).ActiveControl != null) c = ((ContainerControl)c).ActiveControl;
+					c.Capture = false;
+					c.Focus();
+				}));
+				return result;
 			}
 		}
 	}

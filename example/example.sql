@@ -226,7 +226,7 @@ UPDATE InputControlList SET NotAllowEmptyType = 'True', ShowValidityMessage = 'T
 	OR (StylesCode = 'AccountInput' AND ItemID IN ('AccountCode', 'AccountName', 'ParentCode'))
 	OR (StylesCode = 'SalesBill' AND ItemID = 'CustomerCode');
 UPDATE InputControlList SET NotAllowEmptyType = 'False' WHERE StylesCode = 'AccountInput' AND ItemID = 'ParentCode';
-UPDATE InputControlList SET ShowValidityMessage = 'True' WHERE StylesCode IN ('BillQueryCondition', 'CustomerRow') AND ItemID = 'CustomerCode';
+UPDATE InputControlList SET ShowValidityMessage = 'True' WHERE StylesCode IN ('BillQueryCondition', 'CustomerRow', 'BillConsult') AND ItemID = 'CustomerCode';
 UPDATE InputControlList SET DataType = '6' WHERE ItemID IN ('CreditLimit', 'Deposit');
 UPDATE InputControlList SET DataType = '3' WHERE ItemID = 'DateTo';
 UPDATE InputControlList SET ExpressionCode = 'F1' WHERE StylesCode = 'CustomerInput' AND ItemID = 'CreditLimit';

@@ -284,6 +284,12 @@ namespace IXVIDEX.Tests
 			Assert.Equal(new string[] { "Enter:Grid", "Leave:Grid", "Enter:Remark" }, seen.ToArray());
 			Assert.Equal(99m, Convert.ToDecimal(g[1, "Price"]));
 			Assert.True(Get<MyInputText>(b, "Remark").ContainsFocus);
+			seen.Clear();
+			g.Focus();
+			g.StartEditing(1, g.Cols["GoodsCode"].Index);
+			g.Editor.Text = "G999";
+			Assert.Contains("\"G999\"无效", TestHost.Answer(DialogResult.OK, delegate { Part(Get<MyInputText>(b, "Remark"), typeof(TextBox)).Focus(); Application.DoEvents(); })[0]);
+			Assert.Equal(new string[] { "Leave:Remark", "Enter:Grid", "Leave:Grid", "Enter:Remark" }, seen.ToArray());		// a refused value leaves the grid too
 		}
 
 		[Fact]

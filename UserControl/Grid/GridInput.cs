@@ -566,6 +566,7 @@ namespace IXVIDEX.Win.UserControl
 			if (c == null || c.ConsultCode == string.Empty || !Cols[e.Col].AllowEditing || !Rows[e.Row].AllowEditing) return;
 			if (BeforeCellShowConsult != null) BeforeCellShowConsult(this, new RowChangeEventArgs(e.Row, c.ColumnName));
 			DataRow dr = ConsultWindow.ShowConsult(c.ConsultCode, c.ConsultSql, c.Caption);
+			Focus();
 			if (dr == null) return;
 			object oOld = this[e.Row, e.Col];
 			this[e.Row, e.Col] = c.ToCell(dr[0]);
