@@ -180,6 +180,10 @@ namespace IXVIDEX.Tests
 			GridInput g = Get<GridInput>(f, f.GridName);
 			Assert.Equal("XS20240605001,XS20240605001,XS20240620003,XS20240620003,XS20240620003", Join(g.GridDataSource, "BillCode"));
 			Assert.DoesNotContain("True", Join(g.GridDataSource, f.SelectColumnName));
+			g.Focus();
+			Message m = Message.Create(g.Handle, 0x0102, (IntPtr)'C', IntPtr.Zero);		// WM_CHAR: a typed C is the grid's, not 取消(&C)'s
+			Assert.False(g.PreProcessMessage(ref m));
+			Assert.False(f.IsDisposed);
 			f.AllSelectButton.PerformClick();
 			Assert.Equal("True,True,True,True,True", Join(g.GridDataSource, f.SelectColumnName));
 			f.AllClearButton.PerformClick();
