@@ -140,7 +140,7 @@ namespace IXVIDEX.Win.Frm
 						if(gridInput[Row,sColumnName]==null)
 							sValue="0";
 						else
-							sValue=decimal.Parse(gridInput[Row,sColumnName].ToString()).ToString("#.00#");
+							sValue=decimal.Parse(gridInput[Row,sColumnName].ToString()).ToString("#.00##########################");
 						break;
 					case IXVIDEX.Win.UserControl.ColumnDataType.Boolean:
 						if(gridInput[Row,sColumnName]==null)

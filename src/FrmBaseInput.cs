@@ -426,8 +426,8 @@ namespace IXVIDEX.Win.Frm
         /// <param name="OperationState">操作状态</param>
         public void CommonlyInputInitialize(string GroupInputCode, int OperationState)
         {
-            // The whole setup runs inside a try with an empty catch. A missing column, an
-            // unparsable value or a network failure leaves the form part-built and shows no error.
+            // A missing column, an unparsable value or a network failure stops the setup and shows
+            // its message.
             System.Data.DataSet dsResult = null;
             try
             {
@@ -449,7 +449,7 @@ namespace IXVIDEX.Win.Frm
                 // 窗体初始化
                 if (IXVIDEX.Win.Common.StaticVariable.sIXVIDEXWebService.Execute(dsQuery, ref dsResult))
                 {
-                    // Only row 0 is read. An empty table throws and the catch swallows it.
+                    // Only row 0 is read. An empty table throws and the catch shows it.
                     System.Data.DataTable dt1 = dsResult.Tables["InputControl"];
                     int iFormWidth = int.Parse(dt1.Rows[0]["FormWidth"].ToString());
                     int iFormHeight = int.Parse(dt1.Rows[0]["FormHeight"].ToString());
@@ -552,14 +552,11 @@ namespace IXVIDEX.Win.Frm
                             }
                             aa.TabIndex = 0;
                             // Gives every parent up to the form TabIndex 0, so focus goes down to
-                            // the chosen field. The check is for the exact type Form, so a derived
-                            // form is never matched. The loop then reaches a null Parent and
-                            // throws, and the catch swallows it. Any steps left after that point
-                            // are skipped.
+                            // the chosen field.
                             while (true)
                             {
                                 aa = aa.Parent;
-                                if (aa.GetType() == typeof(System.Windows.Forms.Form))
+                                if (aa is System.Windows.Forms.Form)
                                     break;
                                 else
                                     aa.TabIndex = 0;
@@ -576,8 +573,9 @@ namespace IXVIDEX.Win.Frm
                 }
                 dsResult = null;
             }
-            catch
+            catch (Exception ex)
             {
+                IXVIDEX.Win.Common.MessageWindow.Show(ex.Message, IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 

@@ -282,9 +282,8 @@ namespace IXVIDEX.Win.Frm
 				if (BaseGrid == null)
 				{
 					BaseGrid = CommonFunction.FindControl(this,"gridQueryPagination1");
-					// The cast assumes gridQueryPagination1 exists when gridQuery1 does not; if
-					// neither is found, the cast yields null and reading Grid throws.
-					BaseGrid = ((IXVIDEX.Win.UserControl.GridQueryPagination)BaseGrid).Grid;
+					// If neither is found, the null control is passed on as for a misspelled name.
+					if (BaseGrid != null) BaseGrid = ((IXVIDEX.Win.UserControl.GridQueryPagination)BaseGrid).Grid;
 				}
 			}
 			else
@@ -312,7 +311,7 @@ namespace IXVIDEX.Win.Frm
 				if (BaseGrid == null)
 				{
 					BaseGrid = CommonFunction.FindControl(this,"gridQueryPagination1");
-					BaseGrid = ((IXVIDEX.Win.UserControl.GridQueryPagination)BaseGrid).Grid;
+					if (BaseGrid != null) BaseGrid = ((IXVIDEX.Win.UserControl.GridQueryPagination)BaseGrid).Grid;
 				}
 			}
 			else

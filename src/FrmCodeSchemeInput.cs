@@ -137,13 +137,13 @@ namespace IXVIDEX.Win.Frm
 				{
 					CodeScheme=dsOut.Tables["ReturnTable"].Rows[0]["CodeScheme"].ToString().Trim();
 					// The display control must exist, or the loop below throws on a null
-					// reference.
+					// reference. It is cleared first, so a second call shows the new scheme alone.
 					Control TempControl=FindControl(CodeSchemeShowObjectCode);
+					TempControl.Text=string.Empty;
 					for(int i=0;i<CodeScheme.Length ;i++)
 					{
 						// For example, scheme "223" appends "** ** *** "; a non-digit character
-						// makes int.Parse throw. Text is appended, so calling this twice repeats
-						// the pattern.
+						// makes int.Parse throw.
 						TempControl.Text +=new string(char.Parse( "*" ),int.Parse(CodeScheme.Substring( i,1 )))+" ";
 					}
 

@@ -319,8 +319,8 @@ namespace IXVIDEX.Win.Frm
                     {
                     }
                 }
-				// If no row matches the key, TempDataRow is null and this assignment throws.
-				TempDataRow.ItemArray=TempObject;
+				// A key that matches no cached row leaves QueryData as it is.
+				if(TempDataRow!=null) TempDataRow.ItemArray=TempObject;
 			}
 
 		}

@@ -410,26 +410,32 @@ namespace IXVIDEX.Win.Frm
 			// The shared condition table is lent to this DataSet and taken back at the end, so it
 			// can be added again on the next delete.
 			DelBaseLineSet.Tables.Add(BrowseRowQueryCondition);
-			DataSet DelBaseLineReturn = new DataSet();
-			if (StaticVariable.sIXVIDEXWebService.Execute(DelBaseLineSet, ref DelBaseLineReturn))
+			try
 			{
-				// The row index is read after the server call and used for both the data table and
-				// the grid, so the selection must not move while the call runs.
-				int iRow = this.gridQuery1.Row;
+				DataSet DelBaseLineReturn = new DataSet();
+				if (StaticVariable.sIXVIDEXWebService.Execute(DelBaseLineSet, ref DelBaseLineReturn))
+				{
+					// The row index is read after the server call and used for both the data table and
+					// the grid, so the selection must not move while the call runs.
+					int iRow = this.gridQuery1.Row;
 #region 变更基础表中的数据数据
-				// The data table row goes first, because its key values are read from the grid row
-				// before that row is removed.
-				DelQueryReturnTableRow(iRow);
+					// The data table row goes first, because its key values are read from the grid row
+					// before that row is removed.
+					DelQueryReturnTableRow(iRow);
 #endregion 变更基础表中的数据数据
 #region 变更Grid中的数据
-				this.gridQuery1.Rows.Remove(iRow);
+					this.gridQuery1.Rows.Remove(iRow);
 #endregion 变更Grid中的数据
+				}
+				else
+				{
+					MessageWindow.Show(DelBaseLineReturn.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+				}
 			}
-			else
+			finally
 			{
-				MessageWindow.Show(DelBaseLineReturn.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+				DelBaseLineSet.Tables.Remove(BrowseRowQueryCondition);
 			}
-			DelBaseLineSet.Tables.Remove(BrowseRowQueryCondition);
 		}
 
 		/// <summary>

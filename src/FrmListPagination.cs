@@ -235,40 +235,45 @@ namespace IXVIDEX.Win.Frm
                 //添加浏览查询行条件字段 
                 isBase.Tables.Add(BrowseRowQueryCondition);
 
-                //返回数据集
-                DataSet osBase = new DataSet();
-
-                if (StaticVariable.sIXVIDEXWebService.Execute(isBase, ref osBase))
+                try
                 {
-                    int iRow = gridQueryPagination1.Grid.Row;   //得到要删除的行
+                    //返回数据集
+                    DataSet osBase = new DataSet();
 
-                    // The matching row in QueryReturnTable has to go before the grid row is
-                    // removed, because DelQueryReturnTableRow reads its key values from grid row
-                    // iRow.
-                    DelQueryReturnTableRow(iRow);               //删除查询返回表中的一行记录
-                    gridQueryPagination1.Grid.Rows.Remove(iRow);
+                    if (StaticVariable.sIXVIDEXWebService.Execute(isBase, ref osBase))
+                    {
+                        int iRow = gridQueryPagination1.Grid.Row;   //得到要删除的行
 
-                    // Setting this flag makes the next page command send true to the server, so
-                    // the cached paging totals are re-queried after a row has gone; the original
-                    // comment reads "query not executed", which is the state this flag stands for.
-                    bQueryExecute = true; //查询未执行过
+                        // The matching row in QueryReturnTable has to go before the grid row is
+                        // removed, because DelQueryReturnTableRow reads its key values from grid row
+                        // iRow.
+                        DelQueryReturnTableRow(iRow);               //删除查询返回表中的一行记录
+                        gridQueryPagination1.Grid.Rows.Remove(iRow);
 
+                        // Setting this flag makes the next page command send true to the server, so
+                        // the cached paging totals are re-queried after a row has gone; the original
+                        // comment reads "query not executed", which is the state this flag stands for.
+                        bQueryExecute = true; //查询未执行过
+
+                    }
+                    else
+                    {
+
+                        // On failure the server output is expected to hold an "Exception" table with
+                        // at least one row; without it this line throws instead of showing the
+                        // message.
+                        MessageWindow.Show(osBase.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),
+                            StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                    }
                 }
-                else
+                finally
                 {
-
-                    // On failure the server output is expected to hold an "Exception" table with
-                    // at least one row; without it this line throws instead of showing the
-                    // message.
-                    MessageWindow.Show(osBase.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),
-                        StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-
+                    // The condition table is detached again because a DataTable can belong to only one
+                    // DataSet, and the same BrowseRowQueryCondition instance is reused by every later
+                    // delete.
+                    isBase.Tables.Remove(BrowseRowQueryCondition);
                 }
-
-                // The condition table is detached again because a DataTable can belong to only one
-                // DataSet, and the same BrowseRowQueryCondition instance is reused by every later
-                // delete.
-                isBase.Tables.Remove(BrowseRowQueryCondition);
 
             }
 

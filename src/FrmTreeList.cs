@@ -303,29 +303,35 @@ namespace IXVIDEX.Win.Frm
 		{
 			System.Data.DataSet ds=new Common.AccessDataSet().CreatInDataSet(ServerQueryOperationObjectCode);
 			if(QueryCondition!=null) ds.Tables.Add(QueryCondition);
-			System.Data.DataSet dsReturn=new System.Data.DataSet();
-			if(Common.StaticVariable.sIXVIDEXWebService.Execute(ds,ref dsReturn))
+			try
 			{
-				// Looks the result table up by QueryReturnTableName, which defaults to
-				// "BaseSetDataTable".
-				QueryReturnTable=dsReturn.Tables[QueryReturnTableName];
-				//设置表Row_Changed事件,适用于编辑窗体的数据入表
-				QueryReturnTable.RowChanged+=new System.Data.DataRowChangeEventHandler(Row_Changed);	
-				// Appends ":" plus the returned table's name to OriginalGridTable on every
-				// successful query.
-				OriginalGridTable+=":"+QueryReturnTable.TableName;
-				//设置表Row_RowDeleting事件,适用于编辑窗体的删除数据
-				QueryReturnTable.RowDeleting+=new System.Data.DataRowChangeEventHandler(Row_RowDeleting);
-				AddTreeNode(QueryReturnTable);
-				gridQuery1.DataInitialize(QueryReturnTable);
+				System.Data.DataSet dsReturn=new System.Data.DataSet();
+				if(Common.StaticVariable.sIXVIDEXWebService.Execute(ds,ref dsReturn))
+				{
+					// Looks the result table up by QueryReturnTableName, which defaults to
+					// "BaseSetDataTable".
+					QueryReturnTable=dsReturn.Tables[QueryReturnTableName];
+					//设置表Row_Changed事件,适用于编辑窗体的数据入表
+					QueryReturnTable.RowChanged+=new System.Data.DataRowChangeEventHandler(Row_Changed);	
+					// Appends ":" plus the returned table's name to OriginalGridTable on every
+					// successful query.
+					OriginalGridTable+=":"+QueryReturnTable.TableName;
+					//设置表Row_RowDeleting事件,适用于编辑窗体的删除数据
+					QueryReturnTable.RowDeleting+=new System.Data.DataRowChangeEventHandler(Row_RowDeleting);
+					AddTreeNode(QueryReturnTable);
+					gridQuery1.DataInitialize(QueryReturnTable);
+				}
+				else
+				{
+					Common.MessageWindow.Show(dsReturn.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),Common.StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+				}
 			}
-			else
+			finally
 			{
-				Common.MessageWindow.Show(dsReturn.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),Common.StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+				// The condition table is detached from this DataSet so the caller can add it to
+				// another DataSet later. A DataTable can belong to only one DataSet at a time.
+				if(QueryCondition!=null) ds.Tables.Remove(QueryCondition);
 			}
-			// The condition table is detached from this DataSet so the caller can add it to
-			// another DataSet later. A DataTable can belong to only one DataSet at a time.
-			if(QueryCondition!=null) ds.Tables.Remove(QueryCondition);
 		}
 
 		/// <summary>
@@ -344,23 +350,29 @@ namespace IXVIDEX.Win.Frm
 			System.Data.DataSet ds=new Common.AccessDataSet().CreatInDataSet(ServerDelOperationObjectCode);
 			UpdateBrowseRowQueryCondition();
 			ds.Tables.Add(BrowseRowQueryCondition);
-			System.Data.DataSet dsReturn=new System.Data.DataSet();
-			if(Common.StaticVariable.sIXVIDEXWebService.Execute(ds,ref dsReturn))
+			try
 			{
-				int iRow=this.gridQuery1.Row;
-				// The data row is deleted before the grid row is removed. Deleting it raises
-				// Row_RowDeleting, which drops the matching tree node, and iRow still points at
-				// the right grid row at that moment.
-				DelQueryReturnTableRow(iRow);
-				this.gridQuery1.Rows.Remove(iRow);
+				System.Data.DataSet dsReturn=new System.Data.DataSet();
+				if(Common.StaticVariable.sIXVIDEXWebService.Execute(ds,ref dsReturn))
+				{
+					int iRow=this.gridQuery1.Row;
+					// The data row is deleted before the grid row is removed. Deleting it raises
+					// Row_RowDeleting, which drops the matching tree node, and iRow still points at
+					// the right grid row at that moment.
+					DelQueryReturnTableRow(iRow);
+					this.gridQuery1.Rows.Remove(iRow);
+				}
+				else
+				{
+					Common.MessageWindow.Show(dsReturn.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),Common.StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+				}
 			}
-			else
+			finally
 			{
-				Common.MessageWindow.Show(dsReturn.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),Common.StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+				// BrowseRowQueryCondition is reused for every delete, so it must leave this DataSet
+				// before the next call adds it again.
+				ds.Tables.Remove(BrowseRowQueryCondition);
 			}
-			// BrowseRowQueryCondition is reused for every delete, so it must leave this DataSet
-			// before the next call adds it again.
-			ds.Tables.Remove(BrowseRowQueryCondition);
 		}
 		/// <summary>
 		/// 更新浏览条中选择行所代表的内容
@@ -404,6 +416,8 @@ namespace IXVIDEX.Win.Frm
 			{
 				//表列手工删除后,对应节点的显示
 				TreeNode tn=Common.CommonFunction.TreeCallRecursive(treeView1,e.Row[TreeCodeFieldCode].ToString().Trim());
+				// A row left out of the tree (its parent was missing) has no node to remove.
+				if(tn==null) return;
 				//此节点的父节点集
 				TreeNode FNode=tn.Parent;
 				// When this is the parent's only child, the parent gets image 3, the same image
@@ -449,6 +463,8 @@ namespace IXVIDEX.Win.Frm
 				if (e.Row[TreeParentFieldCode].ToString().Trim()!="")
 				{
 					TreeNode tn=Common.CommonFunction.TreeCallRecursive(treeView1,e.Row[TreeParentFieldCode].ToString().Trim());
+					// As in AddTreeNode, a row whose parent is not in the tree is left out of it.
+					if(tn==null) return;
 					TreeNode InsertNode = new TreeNode("("+FieldNameValue+")"+e.Row[TreeNameFieldCode].ToString().Trim());
 					InsertNode.Tag=FieldNameValue;
 					InsertNode.SelectedImageIndex=4;
@@ -593,10 +609,11 @@ namespace IXVIDEX.Win.Frm
 				if(tn!=null)
 				{
 					// Cleared before SelectedNode is assigned, because that assignment raises
-					// AfterSelect at once. AfterSelect then skips moving the grid and restores the
-					// flag.
+					// AfterSelect at once. AfterSelect then skips moving the grid; the flag is set
+					// again here too, since an already selected node raises no AfterSelect.
 					bTreeGridSelect=false;
 					treeView1.SelectedNode=tn;
+					bTreeGridSelect=true;
 					// Expands the parent so the selected node is visible.
 					tn.Parent.Expand();
 				}

@@ -373,25 +373,31 @@ namespace IXVIDEX.Win.Frm
 			// call can add it to a fresh DataSet.
 			if (QueryCondition != null) dsSend.Tables.Add(QueryCondition);
 
-			dsReceive = new System.Data.DataSet();
-			if (StaticVariable.sIXVIDEXWebService.Execute(dsSend, ref dsReceive))
+			try
 			{
-				QueryReturnTable = dsReceive.Tables[QueryReturnTableName];
-				// These handlers are attached to each newly returned table. They are not removed
-				// from the previous table when the query is rerun.
-				QueryReturnTable.RowChanged += new DataRowChangeEventHandler(this.Row_Changed);
-				QueryReturnTable.RowDeleting += new DataRowChangeEventHandler(this.Row_RowDeleting);
-				gridQuery1.DataInitialize(QueryReturnTable);
+				dsReceive = new System.Data.DataSet();
+				if (StaticVariable.sIXVIDEXWebService.Execute(dsSend, ref dsReceive))
+				{
+					QueryReturnTable = dsReceive.Tables[QueryReturnTableName];
+					// These handlers are attached to each newly returned table. They are not removed
+					// from the previous table when the query is rerun.
+					QueryReturnTable.RowChanged += new DataRowChangeEventHandler(this.Row_Changed);
+					QueryReturnTable.RowDeleting += new DataRowChangeEventHandler(this.Row_RowDeleting);
+					gridQuery1.DataInitialize(QueryReturnTable);
+				}
+				else
+				{
+					// On failure the service is expected to return an "Exception" table whose first
+					// row has a Message column.
+					IXVIDEX.Win.Common.MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle
+						, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
-			else
+			finally
 			{
-				// On failure the service is expected to return an "Exception" table whose first
-				// row has a Message column.
-				IXVIDEX.Win.Common.MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle
-					, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				// This also runs after a failed call, so QueryCondition is always freed for reuse.
+				if (QueryCondition != null) dsSend.Tables.Remove(QueryCondition);
 			}
-			// This also runs after a failed call, so QueryCondition is always freed for reuse.
-			if (QueryCondition != null) dsSend.Tables.Remove(QueryCondition);
 		}
 
 		public void UpdateBrowseRowQueryCondition()
@@ -425,22 +431,28 @@ namespace IXVIDEX.Win.Frm
 			// before it is sent as the delete request.
 			UpdateBrowseRowQueryCondition();
 			ds.Tables.Add(BrowseRowQueryCondition);
-			dsReceive = new System.Data.DataSet();
-			if (StaticVariable.sIXVIDEXWebService.Execute(ds,ref dsReceive))
+			try
 			{
-				// The local table row is deleted before the grid row. DelQueryReturnTableRow reads
-				// the key from the grid at iRow, so removing the grid row first would lose the
-				// key.
-				iRow = gridQuery1.Row;
-				DelQueryReturnTableRow(iRow);
-				gridQuery1.Rows.Remove(iRow);
+				dsReceive = new System.Data.DataSet();
+				if (StaticVariable.sIXVIDEXWebService.Execute(ds,ref dsReceive))
+				{
+					// The local table row is deleted before the grid row. DelQueryReturnTableRow reads
+					// the key from the grid at iRow, so removing the grid row first would lose the
+					// key.
+					iRow = gridQuery1.Row;
+					DelQueryReturnTableRow(iRow);
+					gridQuery1.Rows.Remove(iRow);
+				}
+				else
+				{
+					IXVIDEX.Win.Common.MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle
+						, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
-			else
+			finally
 			{
-				IXVIDEX.Win.Common.MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle
-					, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ds.Tables.Remove(BrowseRowQueryCondition);
 			}
-			ds.Tables.Remove(BrowseRowQueryCondition);
 		}
 		public void QuerySortOperation()
 		{
@@ -452,18 +464,24 @@ namespace IXVIDEX.Win.Frm
 
 			if(QuerySortCondition != null) dsSend.Tables.Add(QuerySortCondition);
 
-			dsReceive = new System.Data.DataSet();
-			if (StaticVariable.sIXVIDEXWebService.Execute(dsSend, ref dsReceive))
+			try
 			{
-				dt = dsReceive.Tables[_QuerySortReturnTableName];
-				AddTreeNode(dt);
+				dsReceive = new System.Data.DataSet();
+				if (StaticVariable.sIXVIDEXWebService.Execute(dsSend, ref dsReceive))
+				{
+					dt = dsReceive.Tables[_QuerySortReturnTableName];
+					AddTreeNode(dt);
+				}
+				else
+				{
+					IXVIDEX.Win.Common.MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle
+						, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
-			else
+			finally
 			{
-				IXVIDEX.Win.Common.MessageWindow.Show(dsReceive.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), IXVIDEX.Win.Common.StaticVariable.MessageBoxTitle
-					, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				if(QuerySortCondition != null) dsSend.Tables.Remove(QuerySortCondition);
 			}
-			if(QuerySortCondition != null) dsSend.Tables.Remove(QuerySortCondition);
 
 		}
 		public void DelQueryReturnTableRow(int iRow)

@@ -130,6 +130,8 @@ namespace IXVIDEX.Tests
 			List<string> seen = TestHost.Answer(DialogResult.OK, delegate { g.CommonlyInputInitialize("NoLayout", 0); });
 			Assert.Single(seen);
 			Assert.Contains("[NoLayout]", seen[0]);
+			// so does a layout that can't be read
+			Assert.Single(TestHost.Answer(DialogResult.OK, delegate { g.CommonlyInputInitialize("BadSize", 0); }));
 		}
 
 		private static EventHandler Log(List<string> seen, string sEvent)
@@ -338,6 +340,12 @@ namespace IXVIDEX.Tests
 			Assert.Empty(TestHost.Answer(DialogResult.OK, delegate { Raise(f.SaveButton, "OnClick", EventArgs.Empty); }));
 			Assert.Equal(5, f.QueryData.Rows.Count);
 			Assert.Equal("华联商贸", f.QueryData.Rows[0]["CustomerName"]);
+			// a saved record that QueryData doesn't hold leaves it as it is
+			DataTable dtAll = f.QueryData;
+			f.QueryData = dtAll.Clone();
+			Assert.Empty(TestHost.Answer(DialogResult.OK, delegate { Raise(f.SaveButton, "OnClick", EventArgs.Empty); }));
+			Assert.Equal(0, f.QueryData.Rows.Count);
+			f.QueryData = dtAll;
 
 			f.OperationState = 0;
 			Get<MyInputText>(f, "CustomerCode").Text = "C006";

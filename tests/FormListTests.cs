@@ -202,7 +202,8 @@ namespace IXVIDEX.Tests
 				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { EventArgs.Empty });
 				Assert.Equal("1001", f.treeView1.SelectedNode.Tag);
 				Assert.Equal(Find(g, "AccountCode", "1001"), g.Row);
-				// and the tree drives the grid again afterwards
+				// and the tree drives the grid again afterwards, also after a click on the selected node's row
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { EventArgs.Empty });
 				f.treeView1.SelectedNode = CommonFunction.TreeCallRecursive(f.treeView1, "2202");
 				Assert.Equal(Find(g, "AccountCode", "2202"), g.Row);
 			}
@@ -251,6 +252,11 @@ namespace IXVIDEX.Tests
 				// a changed row whose node isn't in the tree (its parent wasn't returned) changes without one
 				CommonFunction.TreeCallRecursive(f.treeView1, "1001").Remove();
 				dt.Select("AccountCode = '1001'")[0]["AccountName"] = "现金";
+				// and is deleted without one; a row whose parent isn't in the tree joins the grid alone
+				dt.Select("AccountCode = '1001'")[0].Delete();
+				dt.Rows.Add(new object[] { "990101", "无上级", "9901", "True", "借", 2 });
+				Assert.EndsWith("4001,990101", Cells(f.gridQuery1, "AccountCode"));
+				Assert.Null(CommonFunction.TreeCallRecursive(f.treeView1, "990101"));
 			}
 			finally { f.Close(); }
 		}
