@@ -2481,12 +2481,15 @@ namespace IXVIDEX.Win.Frm
 			int iHashTableCount=htGetDataCode.Count;
 			for(int i=0;i<iHashTableCount;i++)
 			{
+				// Print mode takes every control, so an empty or repeated field name is left out.
+				if(Print && (htGetDataCode[i].ToString()==string.Empty || dtBillMain.Columns.Contains(htGetDataCode[i].ToString()))) continue;
 				dtBillMain.Columns.Add(htGetDataCode[i].ToString());
 			}
 			System.Data.DataRow drBillMain=dtBillMain.NewRow();
 			int iHashTableDataCount=htGetData.Count;
 			for(int i=0;i<iHashTableDataCount;i++)
 			{
+				if(Print && htGetDataCode[i].ToString()==string.Empty) continue;
 				drBillMain[htGetDataCode[i].ToString()]=htGetData[i];
 			}
 			dtBillMain.Rows.Add(drBillMain);
@@ -3392,6 +3395,8 @@ namespace IXVIDEX.Win.Frm
 					cPrintPreviewDialog.Document=cExportPrinterDocument;
 					cPrintPreviewDialog.StartPosition=System.Windows.Forms.FormStartPosition.CenterScreen;
 					cPrintPreviewDialog.ShowDialog();
+					cPrintPreviewDialog.Dispose();
+					cPrintPreview.Dispose();
 				}
 				catch(Exception e)
 				{

@@ -597,6 +597,7 @@ namespace IXVIDEX.Win.Frm
             {
                 this.ReportTemplate = Report_Template.ReportTemplate;
             }
+            Report_Template.Dispose();
         }
 
         /// <summary>

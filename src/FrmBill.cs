@@ -618,8 +618,9 @@ namespace IXVIDEX.Win.Frm
 				//BackPictureBox 有时会在最前面
 				this.Controls.SetChildIndex(this.pbBackGround,this.Controls.Count-1);
 			}
-			catch
+			catch(Exception se)
 			{
+				MessageWindow.Show(se.Message, StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand );
 			}
 		}
 
@@ -1010,6 +1011,7 @@ namespace IXVIDEX.Win.Frm
 				else
 				{
 					inDataSet1.Dispose();
+					OutDataSet = outDataSet1;
 					return false;
 				}
 			}
