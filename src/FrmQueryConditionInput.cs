@@ -505,13 +505,12 @@ namespace IXVIDEX.Win.Frm
                 // Only the rows counted by AvailabilityDataRows are read, starting below the fixed
                 // header rows; with 1 fixed row and 3 data rows the loop covers rows 1 to 3.
                 int RowsCount = TFrmQueryConditionInput.AvailabilityDataRows + RowStart;
-                // Holds the data type of the field chosen in the current row. It is reset per row,
-                // so a row whose field column matches nothing takes its value unchecked.
-                int iCrateType = 0;
                 for(int RowIndex = RowStart; RowIndex < RowsCount; RowIndex++)
                 {
                     DataRow NewRow = TTable.NewRow();
-                    iCrateType = 0;
+                    // Holds the data type of the field chosen in this row. A row whose field
+                    // column matches nothing takes its value unchecked.
+                    int iCrateType = 0;
 
                     // Columns are read left to right, so the field column must sit before the
                     // value column; otherwise the value goes unchecked.
