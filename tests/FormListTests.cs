@@ -12,7 +12,7 @@ using Xunit;
 namespace IXVIDEX.Tests
 {
 	/// <summary>
-	/// Jobs 9-12: the list forms as the example host sets them up, on the example database.
+	/// The list forms as the example host sets them up, on the example database.
 	/// </summary>
 	public class FormListTests
 	{

@@ -74,7 +74,7 @@ namespace IXVIDEX.Tests
 			return s;
 		}
 
-		#region 6 entry
+		#region entry
 		[Fact]
 		public void Bill_Entry_InitializeStatesAndReset()
 		{
@@ -130,7 +130,7 @@ namespace IXVIDEX.Tests
 		}
 		#endregion
 
-		#region 7 server operations
+		#region server operations
 		[Fact]
 		public void Bill_GetBillIdCode_BothFormsAndFailure()
 		{
@@ -242,7 +242,7 @@ namespace IXVIDEX.Tests
 		}
 		#endregion
 
-		#region 8 paging
+		#region paging
 		[Fact]
 		public void Bill_Paging_HeadEndTopDown()
 		{

@@ -187,8 +187,8 @@ namespace IXVIDEX.Win.UserControl
 			if (_DataType == ColumnDataType.Boolean)
 			{
 				if (oValue is bool) return oValue;
-				string b = oValue.ToString().Trim();
-				return b == "1" || b.ToLower() == "true";
+				string sFlag = oValue.ToString().Trim();
+				return sFlag == "1" || sFlag.ToLower() == "true";
 			}
 			string s = oValue.ToString().Trim();
 			if (s == string.Empty) return null;
