@@ -408,55 +408,55 @@ namespace IXVIDEX.Win.Frm
 
         private void FrmQueryConditionInput_InputGridAfterRowColChange(object sender, RangeEventArgs e)
         {
-            UserControl.GridInput TFrmQueryConditionInput = sender as UserControl.GridInput;
+            UserControl.GridInput TGridInput = sender as UserControl.GridInput;
             // The event fires for every input grid on the form; only the configured condition grid
             // is handled.
-            if(QcInputGridName.Trim() != TFrmQueryConditionInput.Name)return;
+            if(QcInputGridName.Trim() != TGridInput.Name)return;
 
             // Events on fixed header rows carry no condition data and are ignored.
-            if(TFrmQueryConditionInput.Row < TFrmQueryConditionInput.Rows.Fixed)return;
+            if(TGridInput.Row < TGridInput.Rows.Fixed)return;
 
-            if(TFrmQueryConditionInput.Cols[TFrmQueryConditionInput.Col].Name == ValueColName)
+            if(TGridInput.Cols[TGridInput.Col].Name == ValueColName)
             {
-                if(TFrmQueryConditionInput[TFrmQueryConditionInput.Row,FieldColName] != null && TFrmQueryConditionInput[TFrmQueryConditionInput.Row,FieldColName].ToString().Trim()!="")
+                if(TGridInput[TGridInput.Row,FieldColName] != null && TGridInput[TGridInput.Row,FieldColName].ToString().Trim()!="")
                 {
                                         
-                    DataTable Title = TFrmQueryConditionInput.StylesDatas.Tables[FieldColName + "data"];
-                    DataRow[] rows = Title.Select("Name='" + (TFrmQueryConditionInput[TFrmQueryConditionInput.Row,FieldColName]).ToString().Trim().Replace("'", "''") + "'");
+                    DataTable Title = TGridInput.StylesDatas.Tables[FieldColName + "data"];
+                    DataRow[] rows = Title.Select("Name='" + (TGridInput[TGridInput.Row,FieldColName]).ToString().Trim().Replace("'", "''") + "'");
                     if(rows.Length>0)
                     {
 
                         string sHelpCode = rows[0]["HelpCode"].ToString().Trim();
                         int iType = int.Parse(rows[0][DataTypeFieldName].ToString());
 
-                        TFrmQueryConditionInput.Colmns[ValueColName].DataType=iType;
+                        TGridInput.Colmns[ValueColName].DataType=iType;
                         // Type codes 2, 4, 5 and 6 are narrowed to 2 for the value editor, while
                         // CreateGridQueryCondition still validates against the unnarrowed code
                         // from the field table.
                         if( iType ==2 || iType ==4 || iType ==5 || iType ==6)
                         {
-                            TFrmQueryConditionInput.Colmns[ValueColName].DataType = 2;
+                            TGridInput.Colmns[ValueColName].DataType = 2;
                         }
 
                         if(sHelpCode!=string.Empty)
                         {
-                            TFrmQueryConditionInput.Colmns[ValueColName].ConsultCode = sHelpCode;
+                            TGridInput.Colmns[ValueColName].ConsultCode = sHelpCode;
                             // A combo list of "|..." turns the value cell into an ellipsis button
                             // that opens the help lookup named by ConsultCode.
-                            TFrmQueryConditionInput.Cols[ValueColName].ComboList = "|...";
+                            TGridInput.Cols[ValueColName].ComboList = "|...";
                         }
                         else
                         {
-                            TFrmQueryConditionInput.Colmns[ValueColName].ConsultCode = string.Empty;
-                            TFrmQueryConditionInput.Cols[ValueColName].ComboList = string.Empty;
+                            TGridInput.Colmns[ValueColName].ConsultCode = string.Empty;
+                            TGridInput.Cols[ValueColName].ComboList = string.Empty;
                         }
                     }
                 }
                 else
                 {
-                    TFrmQueryConditionInput.Colmns[ValueColName].ConsultCode = string.Empty;
-                    TFrmQueryConditionInput.Cols[ValueColName].ComboList = "";
-                    TFrmQueryConditionInput.Colmns[ValueColName].DataType = 0;
+                    TGridInput.Colmns[ValueColName].ConsultCode = string.Empty;
+                    TGridInput.Cols[ValueColName].ComboList = "";
+                    TGridInput.Colmns[ValueColName].DataType = 0;
                 }
 
             }
@@ -464,9 +464,9 @@ namespace IXVIDEX.Win.Frm
         }
         private void _GridInput_SetupEditor(object sender, RowColEventArgs e)
         {
-            UserControl.GridInput TFrmQueryConditionInput = sender as UserControl.GridInput;
+            UserControl.GridInput TGridInput = sender as UserControl.GridInput;
 
-            ComboBox cbo = TFrmQueryConditionInput.Editor as ComboBox;
+            ComboBox cbo = TGridInput.Editor as ComboBox;
             if (cbo != null)
             {
                 // DropDownList restricts grid combo cells to the listed names, so every entry can
@@ -485,9 +485,9 @@ namespace IXVIDEX.Win.Frm
             // With no grid configured, no condition set is built, and only the save step runs.
             if (QcInputGridName.Trim() != string.Empty)
             {
-                UserControl.GridInput TFrmQueryConditionInput = 
+                UserControl.GridInput TGridInput = 
                     this.FindControl(QcInputGridName) as UserControl.GridInput;
-                if(!TFrmQueryConditionInput.DataValidity())return false;
+                if(!TGridInput.DataValidity())return false;
 
                 DataTable TTable = new DataTable("QueryCondition");
                 TTable.Columns.Add("Name");
@@ -498,32 +498,32 @@ namespace IXVIDEX.Win.Frm
                 TTable.Columns.Add("ConnectionType");
 
 
-                int RowStart = TFrmQueryConditionInput.Rows.Fixed;
-                int Colmns = TFrmQueryConditionInput.Cols.Count;
-                int ColmnsStart = TFrmQueryConditionInput.Cols.Fixed;
+                int RowStart = TGridInput.Rows.Fixed;
+                int Colmns = TGridInput.Cols.Count;
+                int ColmnsStart = TGridInput.Cols.Fixed;
 
                 // Only the rows counted by AvailabilityDataRows are read, starting below the fixed
                 // header rows; with 1 fixed row and 3 data rows the loop covers rows 1 to 3.
-                int RowsCount = TFrmQueryConditionInput.AvailabilityDataRows + RowStart;
+                int RowsCount = TGridInput.AvailabilityDataRows + RowStart;
                 for(int RowIndex = RowStart; RowIndex < RowsCount; RowIndex++)
                 {
                     DataRow NewRow = TTable.NewRow();
                     // Holds the data type of the field chosen in this row. A row whose field
                     // column matches nothing takes its value unchecked.
-                    int iCrateType = 0;
+                    int iDataType = 0;
 
                     // Columns are read left to right, so the field column must sit before the
                     // value column; otherwise the value goes unchecked.
                     for(int ColIndex = ColmnsStart; ColIndex < Colmns; ColIndex++)
                     {
-                        string ColName = TFrmQueryConditionInput.Cols[ColIndex].Name.Trim();
-                        string ColText = TFrmQueryConditionInput.Cols[ColIndex].Caption.Trim();
-                        bool ReturnClientData = TFrmQueryConditionInput.Colmns[ColName].ReturnClientData;
+                        string ColName = TGridInput.Cols[ColIndex].Name.Trim();
+                        string ColText = TGridInput.Cols[ColIndex].Caption.Trim();
+                        bool ReturnClientData = TGridInput.Colmns[ColName].ReturnClientData;
                         if(ReturnClientData)
                         {
-                            DataTable Title = TFrmQueryConditionInput.StylesDatas.Tables[ColName + "data"];
+                            DataTable Title = TGridInput.StylesDatas.Tables[ColName + "data"];
                             string sHelpCode = string.Empty;
-                            if(TFrmQueryConditionInput[RowIndex,ColName]!=null)sHelpCode = TFrmQueryConditionInput[RowIndex,ColName].ToString().Trim();
+                            if(TGridInput[RowIndex,ColName]!=null)sHelpCode = TGridInput[RowIndex,ColName].ToString().Trim();
                             
                             if(sHelpCode == string.Empty)
                             {
@@ -538,10 +538,10 @@ namespace IXVIDEX.Win.Frm
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Error);
 
-                                    TFrmQueryConditionInput.Row = RowIndex;
-                                    TFrmQueryConditionInput.Col = ColIndex;
+                                    TGridInput.Row = RowIndex;
+                                    TGridInput.Col = ColIndex;
 
-                                    TFrmQueryConditionInput.Focus();
+                                    TGridInput.Focus();
                                     return false;
                                 }
                             
@@ -564,7 +564,7 @@ namespace IXVIDEX.Win.Frm
                                     NewRow["Name"] = RowIndex;
                                     NewRow["FieldName"] = rows[0]["Value"];
                                     NewRow["DataType"]=rows[0]["DataType"];
-                                    iCrateType = int.Parse(rows[0]["DataType"].ToString());
+                                    iDataType = int.Parse(rows[0]["DataType"].ToString());
                                 }
                                 if(QueryConnectionTypeColName == ColName)
                                 {
@@ -580,9 +580,9 @@ namespace IXVIDEX.Win.Frm
                         {
                             if(ValueColName == ColName)
                             {
-                                if(TFrmQueryConditionInput[RowIndex,ColName]!=null)
+                                if(TGridInput[RowIndex,ColName]!=null)
                                 {
-                                    string strValue = TFrmQueryConditionInput[RowIndex,ColName].ToString().Trim();
+                                    string strValue = TGridInput[RowIndex,ColName].ToString().Trim();
                                     if(strValue!=string.Empty)
                                     {
                                         // The type checks run only for their exceptions; the
@@ -592,15 +592,15 @@ namespace IXVIDEX.Win.Frm
                                         // "1"; any other code accepts the text unchecked.
                                         try
                                         {
-                                            if( iCrateType ==1 || iCrateType ==2 || iCrateType ==4 || iCrateType ==5 || iCrateType ==6 )
+                                            if( iDataType ==1 || iDataType ==2 || iDataType ==4 || iDataType ==5 || iDataType ==6 )
                                             {
                                                 decimal.Parse(strValue);
                                             }
-                                            if(iCrateType == 3)
+                                            if(iDataType == 3)
                                             {
                                                 System.DateTime.Parse(strValue);
                                             }
-                                            if(iCrateType == 7)
+                                            if(iDataType == 7)
                                             {
                                                 if(strValue!="0" && strValue!="1")
                                                 {
@@ -608,10 +608,10 @@ namespace IXVIDEX.Win.Frm
                                                         Common.StaticVariable.MessageBoxTitle,
                                                         MessageBoxButtons.OK,
                                                         MessageBoxIcon.Error);
-                                                    TFrmQueryConditionInput.Row = RowIndex;
-                                                    TFrmQueryConditionInput.Col = ColIndex;
+                                                    TGridInput.Row = RowIndex;
+                                                    TGridInput.Col = ColIndex;
 
-                                                    TFrmQueryConditionInput.Focus();
+                                                    TGridInput.Focus();
                                                     return false;
 
                                                 }
@@ -623,10 +623,10 @@ namespace IXVIDEX.Win.Frm
                                                 Common.StaticVariable.MessageBoxTitle,
                                                 MessageBoxButtons.OK,
                                                 MessageBoxIcon.Error);
-                                            TFrmQueryConditionInput.Row = RowIndex;
-                                            TFrmQueryConditionInput.Col = ColIndex;
+                                            TGridInput.Row = RowIndex;
+                                            TGridInput.Col = ColIndex;
 
-                                            TFrmQueryConditionInput.Focus();
+                                            TGridInput.Focus();
                                             return false;
                                         }
                                     }
