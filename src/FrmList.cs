@@ -327,7 +327,7 @@ namespace IXVIDEX.Win.Frm
 					// When a sum label is set, the grid is bound to a copy of the table instead;
 					// both the copy and the original get the row handlers, so changes to either
 					// are mirrored into the grid.
-					if (((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).SumLabel.Trim()!=string.Empty)
+					if (gridQuery1.SumLabel.Trim()!=string.Empty)
 					{
 						QueryReturnTableBak = QueryReturnTable.Copy();
 						QueryReturnTableBak.RowChanged += new DataRowChangeEventHandler(Row_Changed);
@@ -339,16 +339,16 @@ namespace IXVIDEX.Win.Frm
 					// the styles are rebuilt only when the columns have been changed.
 					if (QueryReturn.Tables["GridTitleDynamic"]!=null)
 					{
-						((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).AddColumns(QueryReturn.Tables["GridTitleDynamic"]);
+						gridQuery1.AddColumns(QueryReturn.Tables["GridTitleDynamic"]);
 					}
-					else if (((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).IFColsChanged)
+					else if (gridQuery1.IFColsChanged)
 					{
 						gridQuery1.StylesInitialize();
 					}
-					if (((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).SumLabel.Trim()!=string.Empty)
-						((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).DataInitialize(QueryReturnTableBak);		//初始化Grid中的数据
+					if (gridQuery1.SumLabel.Trim()!=string.Empty)
+						gridQuery1.DataInitialize(QueryReturnTableBak);		//初始化Grid中的数据
 					else
-						((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).DataInitialize(QueryReturnTable);		//初始化Grid中的数据
+						gridQuery1.DataInitialize(QueryReturnTable);		//初始化Grid中的数据
 				}
 			}
 			else
@@ -384,7 +384,7 @@ namespace IXVIDEX.Win.Frm
 			// Nothing happens when the grid has only fixed rows, or when the cursor sits on the
 			// last fixed row, the header position.
 			if ((this.gridQuery1.Rows.Count==this.gridQuery1.Rows.Fixed)||
-				((((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).Row == ((IXVIDEX.Win.UserControl.GridQuery)gridQuery1).Rows.Fixed-1)))
+				((gridQuery1.Row == gridQuery1.Rows.Fixed-1)))
 			{
 				return;
 			}
@@ -530,11 +530,11 @@ namespace IXVIDEX.Win.Frm
 					{
 						// DataType 0 is stored as trimmed text; 1 and 2 are numeric; any other
 						// type is copied as it is.
-						if (ColDataType==0)				//字符型
+						if (ColDataType==ColumnDataType.String)				//字符型
 						{
 							gridQuery1[iRow, j] = e.Row[ColFileds].ToString().TrimEnd();
 						}
-						else if ((ColDataType==1)||(ColDataType==2))//数值型
+						else if ((ColDataType==ColumnDataType.Integer)||(ColDataType==ColumnDataType.Decimal))//数值型
 						{
 							// With ZeroClear on, zero values become empty cells, and blank values
 							// leave the cell unset; decimal.Parse throws on text that is not a
