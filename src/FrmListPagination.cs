@@ -158,15 +158,15 @@ namespace IXVIDEX.Win.Frm
         public void DelQueryReturnTableRow(int iRow)
         {
             string strFieldsName = gridQueryPagination1.Grid.Colmns[BrowseQueryConditionColmnsCode].FieldsName;
-            // The grid cell is read through the C1FlexGridBase indexer by column name; a null cell
-            // throws on ToString, so the key column must hold a value in every data row.
-            string strResult = ((C1FlexGridBase)gridQueryPagination1.Grid)[iRow, BrowseQueryConditionColmnsCode].ToString().Trim();
+            // The grid cell is read by column name; a null cell throws on ToString, so the key
+            // column must hold a value in every data row.
+            string strResult = gridQueryPagination1.Grid[iRow, BrowseQueryConditionColmnsCode].ToString().Trim();
             string strFieldsNameCom = string.Empty;
             string strResultCom = string.Empty;
             if (BrowseQueryConditionComColmnsCode.Trim() != "")
             {
                 strFieldsNameCom = gridQueryPagination1.Grid.Colmns[BrowseQueryConditionComColmnsCode].FieldsName;
-                strResultCom = ((C1FlexGridBase)gridQueryPagination1.Grid)[iRow, BrowseQueryConditionComColmnsCode].ToString().Trim();
+                strResultCom = gridQueryPagination1.Grid[iRow, BrowseQueryConditionComColmnsCode].ToString().Trim();
             }
             int iCountLine = QueryReturnTable.Rows.Count;
             for (int iLine = 0; iLine < iCountLine; iLine++)
@@ -251,8 +251,7 @@ namespace IXVIDEX.Win.Frm
                         gridQueryPagination1.Grid.Rows.Remove(iRow);
 
                         // Setting this flag makes the next page command send true to the server, so
-                        // the cached paging totals are re-queried after a row has gone; the original
-                        // comment reads "query not executed", which is the state this flag stands for.
+                        // the cached paging totals are re-queried after a row has gone.
                         bQueryExecute = true; //查询未执行过
 
                     }
@@ -368,7 +367,7 @@ namespace IXVIDEX.Win.Frm
 			{	
 				//扩展行数
 				gridQueryPagination1.Grid.Rows.Count +=1;
-				int iCountRow=gridQueryPagination1.Grid.Cols.Count;
+				int iCountCol=gridQueryPagination1.Grid.Cols.Count;
 
 				int iFixedCol=gridQueryPagination1.Grid.Cols.Fixed;
 
@@ -377,17 +376,17 @@ namespace IXVIDEX.Win.Frm
 				//添加行数据
 				gridQueryPagination1.Grid.Rows[iLastRow].Height=gridQueryPagination1.Grid.DataRowHeigth;
 			
-				int iByte;
-				for (int iLine=iFixedCol;iLine<iCountRow;iLine++)
+				int iDataType;
+				for (int iLine=iFixedCol;iLine<iCountCol;iLine++)
 				{
-					iByte=gridQueryPagination1.Grid.Colmns[gridQueryPagination1.Grid.Cols[iLine].Name].DataType;
-					switch (iByte)
+					iDataType=gridQueryPagination1.Grid.Colmns[gridQueryPagination1.Grid.Cols[iLine].Name].DataType;
+					switch (iDataType)
 					{
-						case 0:
+						case ColumnDataType.String:
 							gridQueryPagination1.Grid[iLastRow,iLine]=e.Row[gridQueryPagination1.Grid.Colmns[gridQueryPagination1.Grid.Cols[iLine].Name].FieldsName].ToString().Trim();
 							break;
-						case 1:
-						case 2:
+						case ColumnDataType.Integer:
+						case ColumnDataType.Decimal:
 							// For data types 1 and 2 with ZeroClear on, a value of zero is shown
 							// as an empty cell and an empty value leaves the cell untouched; a
 							// non-numeric text makes decimal.Parse throw.
@@ -433,9 +432,9 @@ namespace IXVIDEX.Win.Frm
 		private void gridQueryPagination1_CommandClick(object sender, System.EventArgs e)
 		{
 			
-			// The flag is true before any row change and after a delete, add or edit, and false
-			// after the first paging command, so the server is asked for a fresh count only when
-			// the local rows may differ from its totals.
+			// The flag is set after a delete, add or edit and cleared after each paging command,
+			// so the server is asked for a fresh count only when the local rows may differ from
+			// its totals.
 			QueryOperation(gridQueryPagination1.Page,bQueryExecute);
 			bQueryExecute=false;                     //查询已经执行过了
 		}
