@@ -392,12 +392,12 @@ namespace IXVIDEX.Win.Frm
 		{
 			// Maps the grid's key column to its field name in QueryReturnTable, then reads the key
 			// value from grid row iRow.
-			string FieldExpress=gridQuery1.Colmns[BrowseQueryConditionColmnsCode].FieldsName;	//删除表列名
-			string FieldName=gridQuery1[iRow,BrowseQueryConditionColmnsCode].ToString().Trim();		//删除表列名对应的值
+			string FieldName=gridQuery1.Colmns[BrowseQueryConditionColmnsCode].FieldsName;	//删除表列名
+			string FieldValue=gridQuery1[iRow,BrowseQueryConditionColmnsCode].ToString().Trim();		//删除表列名对应的值
 			int count=QueryReturnTable.Rows.Count;
 			for(int i=0;i<count;i++)
 			{
-				if(QueryReturnTable.Rows[i][FieldExpress].ToString().Trim()==FieldName)	//找到对应列删除它
+				if(QueryReturnTable.Rows[i][FieldName].ToString().Trim()==FieldValue)	//找到对应列删除它
 				{
 					QueryReturnTable.Rows[i].Delete();
 					// AcceptChanges removes the deleted row from the table at once. Only the first
@@ -452,7 +452,7 @@ namespace IXVIDEX.Win.Frm
 				int i=TotalFromIndex;
 				for(;i<iCols;i++)
 				{
-					if(gridQuery1.Colmns[gridQuery1.Cols[i].Name].DataType  == 0)
+					if(gridQuery1.Colmns[gridQuery1.Cols[i].Name].DataType  == Common.EnumDefine.SUGridColumnDataType.Text)
 						gridQuery1[iLastRow,i]=e.Row[gridQuery1.Colmns[gridQuery1.Cols[i].Name].FieldsName].ToString().Trim();
 					else
 						gridQuery1[iLastRow,i]=e.Row[gridQuery1.Colmns[gridQuery1.Cols[i].Name].FieldsName];

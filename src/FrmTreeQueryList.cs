@@ -169,7 +169,7 @@ namespace IXVIDEX.Win.Frm
 			this.ClientSize = new System.Drawing.Size(416, 273);
 			this.Controls.Add(this.panel2);
 			this.Name = "FrmTreeQueryList";
-			this.Load += new System.EventHandler(this.FrmTreeList_Load);
+			this.Load += new System.EventHandler(this.FrmTreeQueryList_Load);
 			this.Controls.SetChildIndex( this.TitleBar, 0 );
 			this.Controls.SetChildIndex( this.panel2, 0 );
 			this.panel2.ResumeLayout(false);
@@ -670,7 +670,7 @@ namespace IXVIDEX.Win.Frm
 		}
 		#endregion
 
-		private void FrmTreeList_Load(object sender, System.EventArgs e)
+		private void FrmTreeQueryList_Load(object sender, System.EventArgs e)
 		{
 			StateExplain = false;
 			CommonlyInputInitialize(InputControlsStylesCode, 0);
