@@ -49,7 +49,7 @@ namespace IXVIDEX.Win.Frm
 			base.Dispose( disposing );
 		}
 
-		#region caaddd caaddd Properties and events
+		#region Properties and events
 
 		[Description("Server端进行查询操作的对象代码")]
 		[Category("新增")]
@@ -167,11 +167,11 @@ namespace IXVIDEX.Win.Frm
 
 		#endregion
 
-		#region caaddd caaddd  Events
+		#region Events
 		//得到该控件的实例
 		public Control FindControl( string ControlName )
 		{
-			return ( Control )CommonFunction.FindControl( this,ControlName );
+			return CommonFunction.FindControl( this,ControlName );
 		}
 
 		public void UpdateQueryCondition()
