@@ -538,8 +538,8 @@ namespace IXVIDEX.Win.Frm
                     // View mode (2) sets no first focus.
                     if (OperationState != 2 && this.DefaultFocus != string.Empty)
                     {
-                        Control aa = IXVIDEX.Win.Common.CommonFunction.FindControl(this, this.DefaultFocus);
-                        if (aa != null)
+                        Control FocusControl = IXVIDEX.Win.Common.CommonFunction.FindControl(this, this.DefaultFocus);
+                        if (FocusControl != null)
                         {
                             // Clears TabIndex 0 from top-level controls only, so the chosen field
                             // is first. Nested containers keep their own order.
@@ -550,16 +550,16 @@ namespace IXVIDEX.Win.Frm
                                     this.Controls[i].TabIndex = 1;
                                 }
                             }
-                            aa.TabIndex = 0;
+                            FocusControl.TabIndex = 0;
                             // Gives every parent up to the form TabIndex 0, so focus goes down to
                             // the chosen field.
                             while (true)
                             {
-                                aa = aa.Parent;
-                                if (aa is System.Windows.Forms.Form)
+                                FocusControl = FocusControl.Parent;
+                                if (FocusControl is System.Windows.Forms.Form)
                                     break;
                                 else
-                                    aa.TabIndex = 0;
+                                    FocusControl.TabIndex = 0;
                             }
                         }
                     }
