@@ -866,43 +866,43 @@ namespace IXVIDEX.Win.Frm
 
 			// The first one or two QueryCondition rows are matched as key columns. Rows beyond the
 			// second are ignored here, and QueryCondition must hold at least one row.
-			string DataStrVariable1 = this.QueryCondition.Rows[0]["Name"].ToString();
-			string DataStrVariable2 = this.QueryCondition.Rows[0]["Value"].ToString();
-			string DataStrVariable3 = "";
-			string DataStrVariable4 = "";
+			string sName1 = this.QueryCondition.Rows[0]["Name"].ToString();
+			string sValue1 = this.QueryCondition.Rows[0]["Value"].ToString();
+			string sName2 = "";
+			string sValue2 = "";
 
-			int DataintVariable1 = this.QueryCondition.Rows.Count;
-			if(DataintVariable1 > 1)
+			int intRow = this.QueryCondition.Rows.Count;
+			if(intRow > 1)
 			{
-				DataStrVariable3 = this.QueryCondition.Rows[1]["Name"].ToString();
-				DataStrVariable4 = this.QueryCondition.Rows[1]["Value"].ToString();
+				sName2 = this.QueryCondition.Rows[1]["Name"].ToString();
+				sValue2 = this.QueryCondition.Rows[1]["Value"].ToString();
 			}
 
-			int DataintVariable2 = this.QueryData.Rows.Count;
+			int intCount = this.QueryData.Rows.Count;
 			// Deleting a row and calling AcceptChanges removes it from Rows at once, so the later
 			// rows shift down. Stepping i and the count back re-reads the same index. With rows
 			// A,B,C and B matching: i=1 deletes B, C moves to index 1, i goes back to 1.
-			for(int i =0;i < DataintVariable2;i ++)
+			for(int i =0;i < intCount;i ++)
 			{
-				if(DataintVariable1 < 2)
+				if(intRow < 2)
 				{
-					if(this.QueryData.Rows[i][DataStrVariable1].ToString().Trim() == DataStrVariable2)
+					if(this.QueryData.Rows[i][sName1].ToString().Trim() == sValue1)
 					{
 						this.QueryData.Rows[i].Delete();
 						this.QueryData.AcceptChanges();
 						i --;
-						DataintVariable2 --;
+						intCount --;
 					}
 				}
 				else
 				{
-					if(this.QueryData.Rows[i][DataStrVariable1].ToString().Trim() == DataStrVariable2 &&
-						this.QueryData.Rows[i][DataStrVariable3].ToString().Trim() == DataStrVariable4)
+					if(this.QueryData.Rows[i][sName1].ToString().Trim() == sValue1 &&
+						this.QueryData.Rows[i][sName2].ToString().Trim() == sValue2)
 					{
 						this.QueryData.Rows[i].Delete();
 						this.QueryData.AcceptChanges();
 						i --;
-						DataintVariable2 --;
+						intCount --;
 					}
 				}
 			}
@@ -972,7 +972,7 @@ namespace IXVIDEX.Win.Frm
                 // For the date picker type, the value is sent as a short date string. Any other
                 // control sends its raw Text.
                 if (tmpObj.GetType() == typeof(IXVIDEX.Win.UserControl.HDateTimePicker))
-                    dr["Value"] = ((System.Windows.Forms.DateTimePicker)((IXVIDEX.Win.UserControl.HDateTimePicker)tmpObj)).Value.ToShortDateString();
+                    dr["Value"] = ((IXVIDEX.Win.UserControl.HDateTimePicker)tmpObj).Value.ToShortDateString();
 				else
 					dr["Value"] = FindControl(GetKyYearPeriodDateObjectCode).Text;
 				dt.Rows.Add(dr);
@@ -1021,11 +1021,11 @@ namespace IXVIDEX.Win.Frm
 			AccessDataSet AccDs = new AccessDataSet();
 			DataSet dsDataSet=AccDs.CreatInDataSet(ObjectCode);
 
-			int DataintVariable = dsData.Tables.Count;
+			int intTableCount = dsData.Tables.Count;
 			// Each pass moves dsData.Tables[0] into the request set, so the count and index both
 			// step back. Tables.Add throws for a table still owned by another DataSet, which is
 			// why it is removed first. dsData is left with no tables afterwards.
-			for(int i = 0; i < DataintVariable ; i ++)
+			for(int i = 0; i < intTableCount ; i ++)
 			{
 				DataTable tTemp=dsData.Tables[i];
 				dsData.Tables.Remove(tTemp);
@@ -1033,7 +1033,7 @@ namespace IXVIDEX.Win.Frm
 				// With 3 tables: i=0 moves one, count becomes 2, i returns to 0; this repeats
 				// until the count is 0. Without the decrements the loop would skip every other
 				// table.
-				DataintVariable --;
+				intTableCount --;
 				i --;
 			}
 
@@ -1059,8 +1059,7 @@ namespace IXVIDEX.Win.Frm
 				#region 处理返回数据
 				// When the server hands back a generated ID or number, it is shown in the
 				// configured controls.
-				DataTable tt=OutDataSet.Tables["BillIdCode"];
-				if(tt!=null)
+				if(OutDataSet.Tables["BillIdCode"]!=null)
 				{
 					if(OutDataSet.Tables["BillIdCode"].Columns.Contains("BillId")) FindControl(this.BillIDObjectCode).Text = OutDataSet.Tables["BillIdCode"].Rows[0]["BillId"].ToString().Trim(); 
 					if(OutDataSet.Tables["BillIdCode"].Columns.Contains("BillCode")) FindControl(this.BillCodeObjectCode).Text = OutDataSet.Tables["BillIdCode"].Rows[0]["BillCode"].ToString().Trim(); 
@@ -1353,8 +1352,6 @@ namespace IXVIDEX.Win.Frm
 		{
 			try
 			{
-				CommonProcess cmp = new CommonProcess();
-
 				Control ctrSourceList =CommonFunction.FindControl(this,this.GridInputName);
 
 				PrintViewOperation(this.InputTextStylesCode,ctrSourceList);
