@@ -52,7 +52,7 @@ namespace IXVIDEX.Win.Frm
 		}
 		#endregion
 
-		#region caaddd caaddd Properties and events
+		#region Properties and events
 
 		[Browsable(false)]
 		[Description("编码方案")]
@@ -104,7 +104,7 @@ namespace IXVIDEX.Win.Frm
 		}
 		#endregion
 
-		#region caaddd caaddd Custom Events
+		#region Custom Events
 
 		/// <summary>
 		/// Requests the coding rule for ItemCode; each digit of the returned CodeScheme is one
@@ -144,7 +144,7 @@ namespace IXVIDEX.Win.Frm
 					{
 						// For example, scheme "223" appends "** ** *** "; a non-digit character
 						// makes int.Parse throw.
-						TempControl.Text +=new string(char.Parse( "*" ),int.Parse(CodeScheme.Substring( i,1 )))+" ";
+						TempControl.Text +=new string('*',int.Parse(CodeScheme.Substring( i,1 )))+" ";
 					}
 
 				}
