@@ -224,14 +224,14 @@ namespace IXVIDEX.Win.Frm
 			{
 				// Collection stops at the first row that cannot be edited.
 				if(!this.BillGridInput.Rows[i].AllowEditing) break;
-				if(((C1.Win.C1FlexGrid.C1FlexGridBase)this.BillGridInput)[i,iCol] != null)
+				if(this.BillGridInput[i,iCol] != null)
 				{
-					string sText=((C1.Win.C1FlexGrid.C1FlexGridBase)this.BillGridInput)[i,iCol].ToString();
+					string sText=this.BillGridInput[i,iCol].ToString();
 					if(sText!=string.Empty)
 					{
 						// A value is added only when CommonFunction.GetStringValue returns empty
 						// for it against the list built so far.
-						if(IXVIDEX.Win.Common.CommonFunction.GetStringValue(sText,sMergeText,char.Parse(","))==string.Empty)
+						if(IXVIDEX.Win.Common.CommonFunction.GetStringValue(sText,sMergeText,',')==string.Empty)
 						{
 							if(sMergeText!="")
 							{
@@ -310,8 +310,7 @@ namespace IXVIDEX.Win.Frm
             FormControl = obj;
 			for(int i=0; i<TextData.Rows.Count; i++)
 			{
-				System.Data.DataRow dr = TextData.Rows[i];
-				this.InputControlInitializeList(obj,dr,OperationState);
+				this.InputControlInitializeList(obj,TextData.Rows[i],OperationState);
 			}
 		}
 
@@ -1318,7 +1317,7 @@ namespace IXVIDEX.Win.Frm
 			}
 		}
 
-		private event EventHandler inputTextBeforeValidityCheck;
+		private event EventHandler inputTextTextChangedLeave;
 		/// <summary>
 		/// MyInputText控件TextChangedLeave事件
 		/// </summary>
@@ -1328,19 +1327,19 @@ namespace IXVIDEX.Win.Frm
 		{
 			add
 			{
-				inputTextBeforeValidityCheck=(EventHandler) System.Delegate.Combine(inputTextBeforeValidityCheck,value);
+				inputTextTextChangedLeave=(EventHandler) System.Delegate.Combine(inputTextTextChangedLeave,value);
 			}
 			remove
 			{
-				inputTextBeforeValidityCheck=(EventHandler)System.Delegate.Remove(inputTextBeforeValidityCheck,value);
+				inputTextTextChangedLeave=(EventHandler)System.Delegate.Remove(inputTextTextChangedLeave,value);
 			}
 		}
 
 		private void myInputText_TextChangedLeave(object sender, EventArgs e)
 		{
-			if(inputTextBeforeValidityCheck != null)
+			if(inputTextTextChangedLeave != null)
 			{
-				inputTextBeforeValidityCheck(sender, e);
+				inputTextTextChangedLeave(sender, e);
 			}
 		}
 
@@ -1998,8 +1997,7 @@ namespace IXVIDEX.Win.Frm
 					int iItemCount = obj.Controls.Count;
 					for(int i=0; i<iItemCount; i++)
 					{
-						Control contr = obj.Controls[i];
-						this.GetRecursiveInputControlResume(contr);
+						this.GetRecursiveInputControlResume(obj.Controls[i]);
 					}
 				}
 			}
@@ -2144,8 +2142,7 @@ namespace IXVIDEX.Win.Frm
 			int iItemCount = obj.Controls.Count;
 			for(int i=0; i<iItemCount; i++)
 			{
-				Control c = obj.Controls[i];
-				if(!GetRecursiveDataValidity(c))
+				if(!GetRecursiveDataValidity(obj.Controls[i]))
 				{
 					return false;
 				}
@@ -2185,8 +2182,7 @@ namespace IXVIDEX.Win.Frm
 			int iItemCount = obj.Controls.Count;
 			for(int i=0; i<iItemCount; i++)
 			{
-				Control contr = obj.Controls[i];
-				this.GetRecursiveBrowseData(contr,drBillMain,dsBillData,dsBillData.Tables[sMainTableName]);
+				this.GetRecursiveBrowseData(obj.Controls[i],drBillMain,dsBillData,dsBillData.Tables[sMainTableName]);
 			}
 		}
 
@@ -2238,7 +2234,7 @@ namespace IXVIDEX.Win.Frm
 									string sItemValue02 = dr[sItemName].ToString().Trim();
 									if(sItemValue02!=string.Empty)
 									{
-										if(CommonFunction.GetStringValue(sItemValue02,sText,char.Parse(","))==string.Empty)
+										if(CommonFunction.GetStringValue(sItemValue02,sText,',')==string.Empty)
 										{
 											if(sText!="")
 											{
@@ -2427,8 +2423,7 @@ namespace IXVIDEX.Win.Frm
 					int iItemCount = obj.Controls.Count;
 					for(int i=0; i<iItemCount; i++)
 					{
-						Control contr = obj.Controls[i];
-						GetRecursiveBrowseData(contr,drBillMain,dsBillData,dtBillMain);
+						GetRecursiveBrowseData(obj.Controls[i],drBillMain,dsBillData,dtBillMain);
 					}
 				}
 			}
@@ -2473,8 +2468,7 @@ namespace IXVIDEX.Win.Frm
 			int iItemCount = obj.Controls.Count;
 			for(int i=0; i<iItemCount; i++)
 			{
-				Control contr = obj.Controls[i];
-				this.GetRecursiveGetData(contr,ds);
+				this.GetRecursiveGetData(obj.Controls[i],ds);
 			}
 
 			#region 2016-8-9修改代码实现有序输出引用及查询查找窗体需要的内容
@@ -2534,8 +2528,7 @@ namespace IXVIDEX.Win.Frm
 				// into the returned data.
 				if(typeMyInputText.ReferenceMerge && !Print)
 				{
-					string sText = this.GetMergeDataColumn(typeMyInputText.FieldName,typeMyInputText.TextBoxText);
-					typeMyInputText.TextBoxText = sText;
+					typeMyInputText.TextBoxText = this.GetMergeDataColumn(typeMyInputText.FieldName,typeMyInputText.TextBoxText);
 					htGetData.Add(htGetDataIndex,typeMyInputText.TextBoxText);
 				}
 				else
@@ -2613,16 +2606,15 @@ namespace IXVIDEX.Win.Frm
 			}
 			else if(obj.GetType() == typeof(GridQuery))
 			{
-				GridQuery typeGridInput = (GridQuery)obj;
-				ds.Tables.Add(typeGridInput.GetGridDataSource());
+				GridQuery typeGridQuery = (GridQuery)obj;
+				ds.Tables.Add(typeGridQuery.GetGridDataSource());
 			}
 			else
 			{
 				int iItemCount = obj.Controls.Count;
 				for(int i=0; i<iItemCount; i++)
 				{
-					Control contr = obj.Controls[i];
-					this.GetRecursiveGetData(contr,ds);
+					this.GetRecursiveGetData(obj.Controls[i],ds);
 				}
 			}
 		}
@@ -2641,8 +2633,7 @@ namespace IXVIDEX.Win.Frm
 			int iItemCount = obj.Controls.Count;
 			for(int i=0; i<iItemCount; i++)
 			{
-				Control contr = obj.Controls[i];
-				this.GetRecursiveControlOperationState(contr,iOperationState);
+				this.GetRecursiveControlOperationState(obj.Controls[i],iOperationState);
 			}
 		}
 
@@ -2700,8 +2691,7 @@ namespace IXVIDEX.Win.Frm
 				int iItemCount = obj.Controls.Count;
 				for(int i=0; i<iItemCount; i++)
 				{
-					Control contr = obj.Controls[i];
-					this.GetRecursiveControlOperationState(contr,iOperationState);
+					this.GetRecursiveControlOperationState(obj.Controls[i],iOperationState);
 				}
 			}
 		}
@@ -2920,13 +2910,13 @@ namespace IXVIDEX.Win.Frm
 				for(int j=iFixedCol;j<iColCount;j++)
 				{
 					string sColName=cGridQuery.Cols[j].Name;
-					if(cGridQuery.Colmns[sColName].FieldsName==sName.ToString())
+					if(cGridQuery.Colmns[sColName].FieldsName==sName)
 					{
 						sName=cGridQuery.Cols[sColName].Name;
 					}
 					if(iQueryConditionRow>1)
 					{
-						if(cGridQuery.Colmns[sColName].FieldsName==sNam2.ToString())
+						if(cGridQuery.Colmns[sColName].FieldsName==sNam2)
 						{
 							sNam2=cGridQuery.Cols[sColName].Name;
 						}
@@ -2942,11 +2932,11 @@ namespace IXVIDEX.Win.Frm
 							for(int j=iFixedCol;j<iColCount;j++)
 							{
 								int iDataType = cGridQuery.Colmns[cGridQuery.Cols[j].Name].DataType;
-								if(iDataType==0)
+								if(iDataType==ColumnDataType.String)
 								{
 									cGridQuery[i,j]=e.Row[cGridQuery.Colmns[cGridQuery.Cols[j].Name].FieldsName].ToString().TrimEnd();
 								}
-								else if(iDataType==1 || iDataType==2)
+								else if(iDataType==ColumnDataType.Integer || iDataType==ColumnDataType.Decimal)
 								{
 									// With ZeroClear, a zero numeric value is shown as a blank
 									// cell, and an empty source value leaves the cell unchanged.
@@ -2982,11 +2972,11 @@ namespace IXVIDEX.Win.Frm
 							for(int j=iFixedCol;j<iColCount;j++)
 							{
 								int iDataType = cGridQuery.Colmns[cGridQuery.Cols[j].Name].DataType;
-								if(iDataType==0)
+								if(iDataType==ColumnDataType.String)
 								{
 									cGridQuery[i,j]=e.Row[cGridQuery.Colmns[cGridQuery.Cols[j].Name].FieldsName].ToString().Trim();
 								}
-								else if(iDataType==1 || iDataType==2)
+								else if(iDataType==ColumnDataType.Integer || iDataType==ColumnDataType.Decimal)
 								{
 									if(cGridQuery.ZeroClear)
 									{
@@ -3081,8 +3071,7 @@ namespace IXVIDEX.Win.Frm
 			int iItemCount = obj.Controls.Count;
 			for(int i=0; i<iItemCount; i++)
 			{
-				Control contr = obj.Controls[i];
-				this.GetRecursiveBrowseRowData(contr,dtMainTableName,dsData);
+				this.GetRecursiveBrowseRowData(obj.Controls[i],dtMainTableName,dsData);
 			}
 		}
 
@@ -3229,8 +3218,7 @@ namespace IXVIDEX.Win.Frm
 				int iItemCount = obj.Controls.Count;
 				for(int i=0; i<iItemCount; i++)
 				{
-					Control contr = obj.Controls[i];
-					GetRecursiveBrowseRowData(contr,dtMainTableName,dsData);
+					GetRecursiveBrowseRowData(obj.Controls[i],dtMainTableName,dsData);
 				}
 			}
 		}
@@ -3534,16 +3522,16 @@ namespace IXVIDEX.Win.Frm
 						string sColName=cGridQuery.Cols[i].Name;
 						System.Data.DataRow drReportTemplateCurrentlyGridClone = dtReportTemplateCurrentlyGrid.NewRow();
 						drReportTemplateCurrentlyGridClone["ColumnId"] = sColName;
-						drReportTemplateCurrentlyGridClone["HeaderText1"] = ((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery)[0,i].ToString();
+						drReportTemplateCurrentlyGridClone["HeaderText1"] = cGridQuery[0,i].ToString();
 						if(iRowFixed>1)
-							drReportTemplateCurrentlyGridClone["HeaderText2"] = ((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery)[1,i].ToString();
+							drReportTemplateCurrentlyGridClone["HeaderText2"] = cGridQuery[1,i].ToString();
 						if(iRowFixed>2)
-							drReportTemplateCurrentlyGridClone["HeaderText3"] = ((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery)[2,i].ToString();
+							drReportTemplateCurrentlyGridClone["HeaderText3"] = cGridQuery[2,i].ToString();
 						drReportTemplateCurrentlyGridClone["FieldsName"] = cGridQuery.Colmns[sColName].FieldsName;
 						drReportTemplateCurrentlyGridClone["ColumnWidth"] = cGridQuery.Cols[i].Width;
 						// Grid type 4 is written as report type 7. Only decimals, type 2, carry a
 						// format.
-						if(cGridQuery.Colmns[sColName].DataType == 4)
+						if(cGridQuery.Colmns[sColName].DataType == ColumnDataType.Boolean)
 						{
 							drReportTemplateCurrentlyGridClone["DataType"] = 7;
 						}
@@ -3551,7 +3539,7 @@ namespace IXVIDEX.Win.Frm
 						{
 							drReportTemplateCurrentlyGridClone["DataType"] = cGridQuery.Colmns[sColName].DataType;
 						}
-						if(cGridQuery.Colmns[sColName].DataType == 2)
+						if(cGridQuery.Colmns[sColName].DataType == ColumnDataType.Decimal)
 							drReportTemplateCurrentlyGridClone["DataFormat"] = cGridQuery.Cols[i].Format;
 						// Only left, center and right alignment map to 0, 1 and 2. Other
 						// alignments leave the value empty.
@@ -3585,19 +3573,19 @@ namespace IXVIDEX.Win.Frm
 							string sColName=cgridInput.Cols[i].Name;
 							System.Data.DataRow drReportTemplateCurrentlyGridClone = dtReportTemplateCurrentlyGrid.NewRow();
 							drReportTemplateCurrentlyGridClone["ColumnId"] = sColName;
-							drReportTemplateCurrentlyGridClone["HeaderText1"] = ((C1.Win.C1FlexGrid.C1FlexGridBase)cgridInput)[0,i].ToString();
+							drReportTemplateCurrentlyGridClone["HeaderText1"] = cgridInput[0,i].ToString();
 							if(iRowFixed>1)
-								drReportTemplateCurrentlyGridClone["HeaderText2"] = ((C1.Win.C1FlexGrid.C1FlexGridBase)cgridInput)[1,i].ToString();
+								drReportTemplateCurrentlyGridClone["HeaderText2"] = cgridInput[1,i].ToString();
 							if(iRowFixed>2)
-								drReportTemplateCurrentlyGridClone["HeaderText3"] = ((C1.Win.C1FlexGrid.C1FlexGridBase)cgridInput)[2,i].ToString();
+								drReportTemplateCurrentlyGridClone["HeaderText3"] = cgridInput[2,i].ToString();
 							drReportTemplateCurrentlyGridClone["FieldsName"] = cgridInput.Colmns[sColName].FieldsName;
 							int iDataType = cgridInput.Colmns[sColName].DataType;
 							drReportTemplateCurrentlyGridClone["ColumnWidth"] = cgridInput.Cols[i].Width;
-							if(iDataType == 4)
+							if(iDataType == ColumnDataType.Boolean)
 							{
 								drReportTemplateCurrentlyGridClone["DataType"] = 7;
 							}
-							else if(iDataType == 5)
+							else if(iDataType == ColumnDataType.Double)
 							{
 								drReportTemplateCurrentlyGridClone["DataType"] = 0;
 							}
@@ -3605,7 +3593,7 @@ namespace IXVIDEX.Win.Frm
 							{
 								drReportTemplateCurrentlyGridClone["DataType"] = cgridInput.Colmns[sColName].DataType;
 							}
-							if(cgridInput.Colmns[sColName].DataType == 2)
+							if(cgridInput.Colmns[sColName].DataType == ColumnDataType.Decimal)
 								drReportTemplateCurrentlyGridClone["DataFormat"] = cgridInput.Cols[i].Format;
 							switch(cgridInput.Cols[i].TextAlign)
 							{
@@ -3706,7 +3694,7 @@ namespace IXVIDEX.Win.Frm
 				for(int i=1;i<iColCount;i++)
 				{
 					string sColName=cGridQuery.Cols[i].Name;
-					if(((C1.Win.C1FlexGrid.RowCol)cGridQuery.Cols[i]).Visible)
+					if(cGridQuery.Cols[i].Visible)
 					{	
 						if(sColName!=string.Empty)
 						{
@@ -3719,19 +3707,19 @@ namespace IXVIDEX.Win.Frm
 								string sColTitle=string.Empty;
 								if(FixedRows>0)
 								{
-									sColTitle=((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery).Rows[0][i].ToString();
+									sColTitle=cGridQuery.Rows[0][i].ToString();
 								}
 								if(FixedRows>1)
 								{
-									sColTitle=sColTitle+"/"+((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery).Rows[1][i].ToString();
+									sColTitle=sColTitle+"/"+cGridQuery.Rows[1][i].ToString();
 								}
 								if(FixedRows>2)
 								{
-									sColTitle=sColTitle+"/"+((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery).Rows[2][i].ToString();
+									sColTitle=sColTitle+"/"+cGridQuery.Rows[2][i].ToString();
 								}
 								DataRow dtCXLeftClone=dtColumnTitle.NewRow();
 								dtCXLeftClone["Name"]=sColTitle;
-								dtCXLeftClone["Key"]=cGridQuery.Colmns[((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery).Cols[i].Name].FieldsName;
+								dtCXLeftClone["Key"]=cGridQuery.Colmns[cGridQuery.Cols[i].Name].FieldsName;
 								if(iChartAnalyse==3)
 									dtCXLeftClone["Select"]=true;
 								dtColumnTitle.Rows.Add(dtCXLeftClone);
@@ -3755,14 +3743,14 @@ namespace IXVIDEX.Win.Frm
 						// cells with "/", for example "East/North".
 						if(iChartAnalyse==1)
 						{
-							if(((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery)[i,j]!=null)
+							if(cGridQuery[i,j]!=null)
 							{
-								if(((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery)[i,j].ToString().Trim()!=string.Empty)
+								if(cGridQuery[i,j].ToString().Trim()!=string.Empty)
 								{
 									if(sRowName!=string.Empty)
-										sRowName=sRowName+"/"+((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery)[i,j].ToString();
+										sRowName=sRowName+"/"+cGridQuery[i,j].ToString();
 									else
-										sRowName=((C1.Win.C1FlexGrid.C1FlexGridBase)cGridQuery)[i,j].ToString();
+										sRowName=cGridQuery[i,j].ToString();
 								}
 							}
 						}
