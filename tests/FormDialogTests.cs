@@ -275,12 +275,15 @@ namespace IXVIDEX.Tests
 			Assert.Equal("010-83456789", Get<MyInputText>(f, "Phone").TextBoxText);
 			Assert.True(Get<InputCheckBox>(f, "IsActive").Checked);
 			Get<MyInputText>(f, "Phone").TextBoxText = "010-1";
+			Get<MyInputText>(f, "CreditLimit").TextBoxText = "123456.78";
 			Get<InputCheckBox>(f, "IsActive").Checked = false;
 			DataTable dt = f.GetBillData.Tables[f.QueryReturnTableName];
-			Assert.Equal("C002,010-1,30000.00,0", string.Join(",", Array.ConvertAll(dt.Rows[0].ItemArray, delegate(object o) { return o.ToString(); })));
+			Assert.Equal("C002,010-1,123456.78,0", string.Join(",", Array.ConvertAll(dt.Rows[0].ItemArray, delegate(object o) { return o.ToString(); })));
 			bool bSaved = false;
 			Quiet(delegate { bSaved = f.Save(); });
 			Assert.True(bSaved);
+			Quiet(delegate { Get<Button>(f, "QueryButton").PerformClick(); });
+			Assert.Equal("123456.78", Get<MyInputText>(f, "CreditLimit").TextBoxText);	// a REAL keeps its cents
 			// a code that isn't stored fails its check on leaving, and the query refuses it
 			foreach (Control c in code.Controls) if (c is TextBox) { c.Focus(); c.Text = "C999"; }
 			Assert.Equal(2, TestHost.Answer(DialogResult.OK, delegate { Get<MyInputText>(f, "Phone").Focus(); Get<Button>(f, "QueryButton").PerformClick(); }).Count);

@@ -199,6 +199,8 @@ namespace IXVIDEX.WebService
 					{
 						object[] oValues = new object[rd.FieldCount];
 						rd.GetValues(oValues);
+						// REAL 列读出为 Single,按 SQLite 存的 Double 取
+						for (int i = 0; i < oValues.Length; i++) if (oValues[i] is float) oValues[i] = rd.GetDouble(i);
 						alRows.Add(oValues);
 					}
 					// 列类型取第一个非空值的类型;无值时取声明类型,类型不一用 object。样式表全部为文本
@@ -212,7 +214,7 @@ namespace IXVIDEX.WebService
 							if (t == null) t = oValues[i].GetType();
 							else if (t != oValues[i].GetType()) t = typeof(object);
 						}
-						if (t == null) t = bText ? typeof(string) : rd.GetFieldType(i);
+						if (t == null) t = bText ? typeof(string) : rd.GetFieldType(i) == typeof(float) ? typeof(double) : rd.GetFieldType(i);
 						dt.Columns.Add(rd.GetName(i), t);
 					}
 					foreach (object[] oValues in alRows) dt.Rows.Add(oValues);
